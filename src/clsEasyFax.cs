@@ -323,4 +323,14 @@ namespace selvalin
         public string mail_subject { get; set; }
         public string mail_message { get; set; }
     }
+
+    /// <summary>
+    /// Which FTP server and folder FtpUpload sends to; anything but Mail and Salary goes to the fax spool.
+    /// </summary>
+    public enum FtpType
+    {
+        Mail,
+        Salary,
+        Fax
+    }
 }
