@@ -147,21 +147,25 @@ namespace selvalin
             // 
             this.lblStep1.BackColor = System.Drawing.Color.LightSteelBlue;
             this.lblStep1.Controls.Add(new Label { Text = "1. 환경설정", Dock = DockStyle.Fill, TextAlign = System.Drawing.ContentAlignment.MiddleCenter });
+            this.lblStep1.Name = "lblStep1";
             this.lblStep1.Location = new System.Drawing.Point(40, 80);
             this.lblStep1.Size = new System.Drawing.Size(150, 60);
             this.lblStep1.Visible = false;
             this.lblStep2.BackColor = System.Drawing.Color.LightSteelBlue;
             this.lblStep2.Controls.Add(new Label { Text = "2. 거래처 등록", Dock = DockStyle.Fill, TextAlign = System.Drawing.ContentAlignment.MiddleCenter });
+            this.lblStep2.Name = "lblStep2";
             this.lblStep2.Location = new System.Drawing.Point(200, 80);
             this.lblStep2.Size = new System.Drawing.Size(150, 60);
             this.lblStep2.Visible = false;
             this.lblStep3.BackColor = System.Drawing.Color.LightSteelBlue;
             this.lblStep3.Controls.Add(new Label { Text = "3. 상품 등록", Dock = DockStyle.Fill, TextAlign = System.Drawing.ContentAlignment.MiddleCenter });
+            this.lblStep3.Name = "lblStep3";
             this.lblStep3.Location = new System.Drawing.Point(360, 80);
             this.lblStep3.Size = new System.Drawing.Size(150, 60);
             this.lblStep3.Visible = false;
             this.lblStep4.BackColor = System.Drawing.Color.LightSteelBlue;
             this.lblStep4.Controls.Add(new Label { Text = "4. 거래 입력", Dock = DockStyle.Fill, TextAlign = System.Drawing.ContentAlignment.MiddleCenter });
+            this.lblStep4.Name = "lblStep4";
             this.lblStep4.Location = new System.Drawing.Point(520, 80);
             this.lblStep4.Size = new System.Drawing.Size(150, 60);
             this.lblStep4.Visible = false;
@@ -169,6 +173,7 @@ namespace selvalin
             this.lblStep5.Controls.Add(new Label { Text = "5. 사용설명서 보기", Dock = DockStyle.Fill, TextAlign = System.Drawing.ContentAlignment.MiddleCenter, Cursor = Cursors.Hand });
             this.lblStep5.Controls[0].Click += new System.EventHandler(this.lblStep5_Click);
             this.lblStep5.Click += new System.EventHandler(this.lblStep5_Click);
+            this.lblStep5.Name = "lblStep5";
             this.lblStep5.Location = new System.Drawing.Point(680, 80);
             this.lblStep5.Size = new System.Drawing.Size(150, 60);
             this.lblStep5.Visible = false;
@@ -176,6 +181,7 @@ namespace selvalin
             this.lblStepExit.Controls.Add(new Label { Text = "닫기 X", Dock = DockStyle.Fill, TextAlign = System.Drawing.ContentAlignment.MiddleCenter, Cursor = Cursors.Hand });
             this.lblStepExit.Controls[0].Click += new System.EventHandler(this.lblStepExit_Click);
             this.lblStepExit.Click += new System.EventHandler(this.lblStepExit_Click);
+            this.lblStepExit.Name = "lblStepExit";
             this.lblStepExit.Location = new System.Drawing.Point(840, 80);
             this.lblStepExit.Size = new System.Drawing.Size(60, 60);
             this.lblStepExit.Visible = false;

@@ -592,7 +592,7 @@ namespace selvalin
             error_names += !Dbconn.can_open("", "", "지급") ? "지급," : "";
             error_names += !Dbconn.can_open("", "", "입출금") ? "입출금," : "";
             error_names += !Dbconn.can_open("", "", "조립") ? "조립," : "";
-            if (Dbconn.login == false) { error_names = "(매입,매출,수금,지급,입출금,조립)"; }
+            if (Dbconn.login == false) { error_names = "매입,매출,수금,지급,입출금,조립,"; }
             // The trailing comma is cut and the list is bracketed: "매입,수금," becomes "(매입,수금)". An
             // empty string stays empty, so the label shows only the user name.
             if (error_names != "") { error_names = "(" + error_names.Substring(0, error_names.Length - 1) + ")"; }

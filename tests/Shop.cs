@@ -65,7 +65,8 @@ static class Dialogs
                 if (before.Contains(f) || handled.Contains(f) || !f.Visible) continue;
                 handled.Add(f);
                 seen.Add(f.Text + "|" + string.Join("|", Texts(f)));
-                if (answer != null) answer(f); else f.Close();
+                // Answered from the message loop, not inside the tick, so a dialog the answer opens is answered too.
+                f.BeginInvoke((Action)(() => { if (answer != null) answer(f); else f.Close(); }));
             }
         };
         timer.Start();
