@@ -36,7 +36,7 @@ namespace selvalin
             DataRow newrow2;
 
             string[] n = { "cdate", "ocode+','+onames", "ucode+','+uname" };
-            string[] c = { date_start, date_end, office1, office2, user1, user2 };
+            string[] c = { s_date.ToString(), e_date.ToString(), office1, office2, user1, user2 };
             try
             {
                 Int64 total1 = 0;
@@ -262,7 +262,7 @@ namespace selvalin
             DataRow newrow2;
 
             string[] n = { "cdate", "ocode+','+onames" };
-            string[] c = { date_start, date_end, office1, office2 };
+            string[] c = { s_date.ToString(), e_date.ToString(), office1, office2 };
             try
             {
                 Int64 total1 = 0;
@@ -379,7 +379,7 @@ namespace selvalin
                         {
                             newrow["note"] = Oledbreader["cd.baname"];
                         }
-                        if (atype == "2")
+                        if (atype == "1")
                         {
                             newrow["memo"] = Oledbreader["bs.addinfo"].ToString().Replace('\n', ' ').Replace('\r', ' ');
                         }
