@@ -327,7 +327,7 @@ namespace selvalin
                     }
 
 
-                    int mul = 1;
+                    long mul = 1;
                     if (len != 0)
                     {
                         mul = 1;
@@ -353,7 +353,7 @@ namespace selvalin
             try
             {
 
-                while (i > 36L)
+                while (i >= 36L)
                 {
                     ar.Add(co(i % ((long)36)));
                     i = i / 36L;
@@ -578,7 +578,7 @@ namespace selvalin
 
         public long ConvertInt64(object aaa)
         {
-            if (aaa == "")
+            if ((aaa as string) == "")
             {
                 return 0;
             }

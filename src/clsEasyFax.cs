@@ -253,7 +253,7 @@ namespace selvalin
 
         public static bool IsValidEmail(string email)
         {
-            bool isOk = Regex.IsMatch(email, @"[a-z0-9!#$%&'*+/=?^_`{|}~-]+(?:\.[a-z0-9!#$%&'*+/=?^_`{|}~-]+)*@(?:[a-z0-9](?:[a-z0-9-]*[a-z0-9])?\.)+[a-z0-9](?:[a-z0-9-]*[a-z0-9])?");
+            bool isOk = Regex.IsMatch(email, @"[a-z0-9!#$%&'*+/=?^_`{|}~-]+(?:\.[a-z0-9!#$%&'*+/=?^_`{|}~-]+)*@(?:[a-z0-9](?:[a-z0-9-]*[a-z0-9])?\.)+[a-z0-9](?:[a-z0-9-]*[a-z0-9])?", RegexOptions.IgnoreCase);
             return isOk;
         }
 
@@ -275,11 +275,11 @@ namespace selvalin
             }
 
             f = new FileInfo(Application.StartupPath + "\\" + fi);
-            if (File.Exists(fi))
+            if (f.Exists)
             {
                 try 
                 {
-                    File.Delete(fi);
+                    f.Delete();
                 }
                 catch(IOException ex)
                 {

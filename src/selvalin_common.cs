@@ -116,9 +116,72 @@ namespace selvalin
             }
         }
 
+        /// <summary>
+        /// 폼자리 & 폼크기 저장하기 (Form_Location_Load 가 읽는 config.xml 의 form 테이블)
+        /// </summary>
+        /// <param name="frm"></param>
+        /// <param name="xml_type"></param>
         public static void Form_Location_Save(DevExpress.XtraEditors.XtraForm frm, string xml_type)
         {
-
+            string file = Application.StartupPath + "\\config.xml";
+            System.Data.DataSet ds = new System.Data.DataSet("config");
+            try
+            {
+                if (File.Exists(file))
+                {
+                    ds.ReadXml(file);
+                }
+                if (!ds.Tables.Contains("form"))
+                {
+                    ds.Tables.Add("form");
+                }
+                DataTable form = ds.Tables["form"];
+                foreach (string column in new string[] { "name", "state", "x", "y", "width", "height" })
+                {
+                    if (!form.Columns.Contains(column))
+                    {
+                        form.Columns.Add(column);
+                    }
+                }
+                DataRow row = null;
+                foreach (DataRow saved in form.Rows)
+                {
+                    if (saved["name"].ToString() == xml_type)
+                    {
+                        row = saved;
+                        break;
+                    }
+                }
+                if (row == null)
+                {
+                    row = form.NewRow();
+                    row["name"] = xml_type;
+                    form.Rows.Add(row);
+                }
+                // 최대화/최소화 상태면 보통 상태의 자리와 크기를 저장 (Load 는 상태를 먼저 정하고 자리를 넣음)
+                System.Drawing.Rectangle bounds = frm.WindowState == FormWindowState.Normal ? frm.Bounds : frm.RestoreBounds;
+                switch (frm.WindowState)
+                {
+                    case FormWindowState.Maximized:
+                        row["state"] = "Max";
+                        break;
+                    case FormWindowState.Minimized:
+                        row["state"] = "Mini";
+                        break;
+                    default:
+                        row["state"] = "Normal";
+                        break;
+                }
+                row["x"] = bounds.X.ToString();
+                row["y"] = bounds.Y.ToString();
+                row["width"] = bounds.Width.ToString();
+                row["height"] = bounds.Height.ToString();
+                ds.WriteXml(file, XmlWriteMode.WriteSchema);
+            }
+            catch (Exception ex)
+            {
+                exception(ex.ToString());
+            }
         }
 
         /// <summary>
