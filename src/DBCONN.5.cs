@@ -34,10 +34,11 @@ namespace selvalin
         }
 
         /// <summary>
-        /// Unit cost of taking units of product p_num out of stock. The stock setting decides the
-        /// cost: 1 first-in-first-out (the oldest inbound lots first), any other value the total
-        /// average of every inbound lot. When take is true the units are taken from the lots'
-        /// remain_unit, oldest first, so delete_products_part_bom can hand them back.
+        /// Unit cost of taking units of product p_num out of stock. The stock setting is the index of
+        /// the settings dialog's choice (선입선출법, 총평균법): 1, the default, costs at the total
+        /// average of every inbound lot, any other value first-in-first-out (the oldest lots first).
+        /// When take is true the units are taken from the lots' remain_unit, oldest first, so
+        /// delete_products_part_bom can hand them back.
         /// </summary>
         public double stack_price(string p_num, double units, bool take)
         {
@@ -77,7 +78,7 @@ namespace selvalin
                 exception(e.ToString());
             }
             Oledbcomm.Parameters.Clear();
-            if (stock != 1) return all_units == 0 ? 0 : all_price / all_units;
+            if (stock == 1) return all_units == 0 ? 0 : all_price / all_units;
             // Units beyond what the lots still hold are costed at the newest lot's price.
             cost += need * last_price;
             return units == 0 ? 0 : cost / units;

@@ -163,13 +163,14 @@ namespace selvalin
 
         /// <summary>
         /// Loads probe.xml into the fields, or creates it with defaults when it is absent or
-        /// after_setup is true. Only names and nums are cleared here, so calling it again adds
-        /// duplicate entries to offices.
+        /// after_setup is true. The office lists are cleared first, so calling it again reads
+        /// them anew.
         /// </summary>
         public  void xml_setting()
         {
             names.Clear();
             nums.Clear();
+            offices.Clear();
             try
             {
                 FileInfo info = new FileInfo(Application.StartupPath + "\\probe.xml");
@@ -889,8 +890,7 @@ namespace selvalin
                     // can never appear in the list.
                     Oledbcomm.CommandText = "select num from Margin_group";
                     Oledbadapter.SelectCommand = Oledbcomm;
-                    // this.dt is used here without ever being assigned in the shown code. If it is
-                    // null, Fill throws and the method returns false before anything is inserted.
+                    this.dt = new DataTable();
                     Oledbadapter.Fill(this.dt);
                     Oledbcomm.CommandText = "insert into Category(ccode,cname) values(@code,@name)";
                     Oledbcomm.ExecuteNonQuery();
@@ -961,8 +961,7 @@ namespace selvalin
 
                     Oledbcomm.CommandText = "select num from Category";
                     Oledbadapter.SelectCommand = Oledbcomm;
-                    // Fill adds rows to this.dt without clearing it, so rows left from an earlier
-                    // call on this instance are processed again.
+                    this.dt = new DataTable();
                     Oledbadapter.Fill(this.dt);
                     for (int i = 0; i < this.dt.Rows.Count; i++)
                     {
@@ -1016,6 +1015,7 @@ namespace selvalin
                 {
                     Oledbcomm.CommandText = "select num from Margin_group";
                     Oledbadapter.SelectCommand = Oledbcomm;
+                    this.dt = new DataTable();
                     Oledbadapter.Fill(this.dt);
                     Oledbcomm.CommandText = "insert into Tcategory(tcode,tname) values(@code,@name)";
                     Oledbcomm.ExecuteNonQuery();
