@@ -227,7 +227,7 @@ IIF(isnull(sum(EmpSalary.price_basic + EmpSalary.price_benefit)), 0, sum(EmpSala
   FROM (Users left join 
 (SELECT user_num, yy, mm, IIF(complete_recv > '{3}', 1, 0) as recv ,  price_basic, price_benefit FROM EmpSalary where yy='{0}' and mm='{1}' ) as EmpSalary ON (Users.num = EmpSalary.user_num))
 WHERE Users.udate <= #{2}# and Users.odate >= '{3}'",
-firstdate.ToString("yyyy"), firstdate.ToString("MM"), firstdate.ToString("dd/MM/yyyy").Replace('-', '/'), firstdate.ToString("yyyy-MM-dd"));
+firstdate.ToString("yyyy"), firstdate.ToString("MM"), firstdate.ToString("MM/dd/yyyy").Replace('-', '/'), firstdate.ToString("yyyy-MM-dd"));
 
                 Oledbadapter.SelectCommand = Oledbcomm;
                 Oledbadapter.Fill(dt);

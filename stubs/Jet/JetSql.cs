@@ -22,7 +22,7 @@ namespace System.Data.OleDb
 
         internal static void Register()
         {
-            foreach (var t in new[] { typeof(CDate), typeof(CStr), typeof(Now), typeof(Add) }) SqliteFunction.RegisterFunction(t);
+            foreach (var t in new[] { typeof(CDate), typeof(CStr), typeof(Now), typeof(Add), typeof(Num) }) SqliteFunction.RegisterFunction(t);
         }
 
         internal static string Text(DateTime d) => d.ToString(d.TimeOfDay == TimeSpan.Zero ? "yyyy-MM-dd" : "yyyy-MM-dd HH:mm:ss", Inv);
@@ -110,6 +110,9 @@ namespace System.Data.OleDb
                     else if (!char.IsDigit(tk[0]) && tk[0] != '\'') it.kind = 'X';
                     items.Add(it);
                 }
+                for (int i = 2; i < items.Count; i++)
+                    if (items[i - 2].kind == 'N' && "= <> < > <= >=".Split(' ').Contains(items[i - 1].text) && items[i].kind == 'A' && char.IsDigit(items[i].text[0]))
+                        items[i].text = "jet_num(" + items[i - 2].text + ", " + items[i].text + ")";
                 var sb = new StringBuilder();
                 for (int i = 0; i < items.Count;)
                 {
@@ -231,6 +234,13 @@ namespace System.Data.OleDb
                 var d = a[0] is string ? ParseDate((string)a[0]) : null;
                 return d == null ? (object)DBNull.Value : Text(d.Value);
             }
+        }
+
+        // A column compared with a number literal: Jet refuses a Text column there, so a text value fails as Jet's query does.
+        [SqliteFunction(Name = "jet_num", Arguments = 2, FuncType = FunctionType.Scalar)]
+        class Num : SqliteFunction
+        {
+            public override object Invoke(object[] a) => a[0] is string ? new InvalidOperationException("Data type mismatch in criteria expression.") : a[1];
         }
 
         [SqliteFunction(Name = "cstr", Arguments = 1, FuncType = FunctionType.Scalar)]
