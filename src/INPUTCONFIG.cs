@@ -421,8 +421,6 @@ namespace selvalin
                 Tabcontrol.SelectedTabPageIndex = 0;
             }
 
-            Tabcontrol.SelectedTabPageIndex = 0;
-
             // The first statement form and the first language are the defaults. They are set
             // before xml_loading runs.
             Combo_tform.SelectedIndex = 0;
