@@ -55,13 +55,14 @@ public class StartTests : IDisposable
         Process program = Process.Start(new ProcessStartInfo("mono", "selvalin.exe") { WorkingDirectory = dir, UseShellExecute = false });
         try
         {
-            bool shown = false;
-            for (int i = 0; i < 60 && !shown; i++)
+            string window = null;
+            for (int i = 0; i < 60 && window == null; i++)
             {
                 System.Threading.Thread.Sleep(500);
-                shown = Xdotool("search --onlyvisible --name .").Split('\n').Any(w => w != "" && Xdotool("getwindowname " + w) == "제품 등록");
+                window = Xdotool("search --onlyvisible --name .").Split('\n').FirstOrDefault(w => w != "" && Xdotool("getwindowname " + w) == "제품 등록");
             }
-            Assert.True(shown);
+            Assert.NotNull(window);
+            Xdotool("windowfocus " + window);
             Xdotool("key Escape");
             Assert.True(program.WaitForExit(20000));
             Assert.Equal(0, program.ExitCode);
@@ -218,14 +219,17 @@ public class StartTests : IDisposable
     [Fact]
     public void FirstStartAfterSetupTakesTheOfficeNameFromTheSettingsDialog()
     {
-        DBCONN db = Shop.Open();
+        Shop.Open();
         Marker(AfterSetup);
         MAIN main = Start(f =>
         {
-            if (f is INPUTCONFIG) Find<TextBox>(f, "Textbox_office_names").Text = "새상점";
-            f.Close();
+            if (!(f is INPUTCONFIG)) { f.Close(); return; }
+            Assert.Equal("Page_Office", ((DevExpress.XtraTab.XtraTabControl)f.Controls.Find("Tabcontrol", true).Single()).SelectedTabPage.Name);
+            Find<TextBox>(f, "Textbox_office_names").Text = "새상점";
+            Find<Button>(f, "Button_ok").PerformClick();
         });
         Assert.Equal("이지판매재고관리 10 스탠다드 체험판-새상점", main.Text);
+        Assert.Equal("새상점", DBCONN_Helper.mdbconn.office_title);
         Assert.Equal(Trial, new SYSCHECK().regi_value()[0]);
     }
 

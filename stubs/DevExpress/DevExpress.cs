@@ -119,14 +119,13 @@ namespace DevExpress.XtraEditors.Controls
 
 namespace DevExpress.XtraGrid
 {
-    public class GridControl : Control
+    public class GridControl : DataGrid
     {
         public GridControl()
         {
             EmbeddedNavigator = new XtraEditors.Controls.ControlNavigator(new XtraEditors.Controls.NavigatorButtons(
                 () => DataSource == null ? null : (CurrencyManager)BindingContext[DataSource]));
         }
-        public object DataSource { get; set; }
         public XtraEditors.Controls.ControlNavigator EmbeddedNavigator { get; }
     }
 }
