@@ -218,6 +218,26 @@ public class SettingsDialogTests
         Assert.Equal(new[] { "https://www.backup-service.example/html/03/05_back.php" }, File.ReadAllLines(log));
     }
 
+    [Theory]
+    [InlineData("nobody", 1)]
+    [InlineData("hong01", 0)]
+    public void DataBackupServiceOffersSignUpOnlyToAnIdWithoutAPeriod(string webId, int offers)
+    {
+        DBCONN db = Shop.Open();
+        db.Db_admin_input_web_id(webId);
+        string log = Path.GetFullPath("explorer-signup.log");
+        File.Delete(log);
+        Environment.SetEnvironmentVariable("EXPLORER_LOG", log);
+        using (INPUTCONFIG d = Shown(db, 2))
+        {
+            List<string> seen = Dialogs.Answer(() => F<CheckBox>(d, "ChkDataSaveInfo").Checked = true,
+                f => f.Controls.OfType<Button>().First(b => b.Text == "Yes").PerformClick());
+            Assert.Equal(offers, seen.Count);
+        }
+        for (int i = 0; i < 30 && offers == 1 && !File.Exists(log); i++) Thread.Sleep(100);
+        Assert.Equal(offers == 1 ? new[] { "https://www.backup-service.example/html/03/05_back.php" } : new string[0], File.Exists(log) ? File.ReadAllLines(log) : new string[0]);
+    }
+
     [Fact]
     public void PayrollPageShowsItsSettingsAndAddsTaxFreeItems()
     {
