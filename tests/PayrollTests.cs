@@ -15,12 +15,12 @@ public class PayrollTests
     public PayrollTests()
     {
         db = Shop.Open();
-        Sql("INSERT INTO Part (part_code, part_name) VALUES (?, ?)", "P1", "영업부");
+        Shop.Sql(db, "INSERT INTO Part (part_code, part_name) VALUES (?, ?)", "P1", "영업부");
         foreach (object[] u in new[] {
             new object[] { "U002", "이사원", 1, 1, "10", 1800000, 1, new DateTime(2014, 3, 1), "9999-12-31" },
             new object[] { "U003", "박사원", 1, 2, "10", 10000, 160, new DateTime(2014, 6, 1), "9999-12-31" },
             new object[] { "U004", "최퇴사", 0, 1, "10", 1500000, 1, new DateTime(2013, 1, 1), "2015-01-31" } })
-            Sql("INSERT INTO Users (ucode, uname, part_num, stype, sDate, price, amount, udate, odate) VALUES (?, ?, ?, ?, ?, ?, ?, ?, ?)", u);
+            Shop.Sql(db, "INSERT INTO Users (ucode, uname, part_num, stype, sDate, price, amount, udate, odate) VALUES (?, ?, ?, ?, ?, ?, ?, ?, ?)", u);
         db.AddSalaryLIst("2015", "02");
         list = (long)db.Db_EmpSalaryList(DateTime.Today.AddDays(-1), DateTime.Today).Rows[0]["num"];
         Assert.Equal(3, db.Db_insertEmpAttr("식대", "rec", 0m, '1', 100000) + db.Db_insertEmpAttr("직책수당", "rec", 0m, '0', 200000)
@@ -49,20 +49,8 @@ public class PayrollTests
     // Pay items (apply given) and deductions: src has no call that writes them.
     void Item(long salary, int attr, int price, int? apply = null)
     {
-        if (apply == null) Sql("INSERT INTO EmpDeduct (list_num, yy, mm, attr_num, price) VALUES (?, ?, ?, ?, ?)", salary, "2015", "02", attr, price);
-        else Sql("INSERT INTO EmpRecv (list_num, yy, mm, attr_num, price, apply) VALUES (?, ?, ?, ?, ?, ?)", salary, "2015", "02", attr, price, apply);
-    }
-
-    // The stand-in's command type, reached through DBCONN (the framework's System.Data.OleDb has the same names).
-    static T New<T>(T _) where T : new() { return new T(); }
-
-    void Sql(string sql, params object[] values)
-    {
-        var c = New(db.public_adapter.SelectCommand);
-        c.Connection = db.Oledbconn;
-        c.CommandText = sql;
-        foreach (object v in values) c.Parameters.AddWithValue("?", v);
-        c.ExecuteNonQuery();
+        if (apply == null) Shop.Sql(db, "INSERT INTO EmpDeduct (list_num, yy, mm, attr_num, price) VALUES (?, ?, ?, ?, ?)", salary, "2015", "02", attr, price);
+        else Shop.Sql(db, "INSERT INTO EmpRecv (list_num, yy, mm, attr_num, price, apply) VALUES (?, ?, ?, ?, ?, ?)", salary, "2015", "02", attr, price, apply);
     }
 
     static string Col(DataTable t, string column) { return string.Join(",", t.Rows.Cast<DataRow>().Select(r => r[column])); }

@@ -17,20 +17,20 @@ public class ReportTests
         DBCONN db = Shop.Open();
         db.Db_bank_input("K1", "국민은행", "123-45", "", true, -1, "", "", "");
         db.Db_card_input("C1", "신한카드", 0, -1, "");
-        Exec(db, "insert into Office(num,ocode,onames,oname,ophone) values(?,?,?,?,?)", 3, "B001", "가나상사", "김가나", "031-1");
-        Exec(db, "insert into Office(num,ocode,onames,oname,ophone) values(?,?,?,?,?)", 4, "B002", "다라상회", "이다라", "031-2");
-        Exec(db, "insert into Users(num,ucode,uname) values(?,?,?)", 2, "U002", "박사원");
+        Shop.Sql(db, "insert into Office(num,ocode,onames,oname,ophone) values(?,?,?,?,?)", 3, "B001", "가나상사", "김가나", "031-1");
+        Shop.Sql(db, "insert into Office(num,ocode,onames,oname,ophone) values(?,?,?,?,?)", 4, "B002", "다라상회", "이다라", "031-2");
+        Shop.Sql(db, "insert into Users(num,ucode,uname) values(?,?,?)", 2, "U002", "박사원");
         foreach (object[] r in new[] {   // keyindex, atype, o_num, adate, total_price, right_price, addinfo
             new object[] { 9, 92, 3, "2015-01-01", 7000, 0, "이월" }, new object[] { 20, 91, 4, "2015-01-01", 12000, 0, "이월" },
             new object[] { 10, 2, 3, "2015-02-20", 100000, 0, "2월 매출" }, new object[] { 11, 2, 3, "2015-03-02", 50000, 20000, "3월 매출" },
             new object[] { 13, 2, 4, "2015-03-15", 5000, 5000, "B 매출" }, new object[] { 21, 1, 4, "2015-03-05", 80000, 30000, "3월 매입" },
             new object[] { 30, 2, 3, "2015-05-01", 9000, 9000, "5월 매출" } })
-            Exec(db, "insert into BuySell values(?,?,?,?,?,?,?)", r);
+            Shop.Sql(db, "insert into BuySell values(?,?,?,?,?,?,?)", r);
         foreach (object[] r in new[] {   // keyindex, atype, o_num, adate, total_price, sale_price, addinfo
             new object[] { 12, 3, 3, "2015-03-02", 40000, 0, "3월 수금" }, new object[] { 14, 3, 3, "2015-04-03", 25000, 1000, "4월 수금" },
             new object[] { 15, 3, 3, "2015-04-30", 15000, 0, "어음 수금" }, new object[] { 22, 4, 4, "2015-03-20", 40000, 0, "3월 지급" },
             new object[] { 23, 4, 4, "2015-04-10", 5000, 0, "카드 지급" } })
-            Exec(db, "insert into Supply values(?,?,?,?,?,?,?)", r);
+            Shop.Sql(db, "insert into Supply values(?,?,?,?,?,?,?)", r);
         foreach (object[] r in new[] {   // keyindex, atype, call_type, o_num, u_num, in_num, in_number, out_num, out_number, call_price, call_option, cdate
             new object[] { 11, 2, 1, 3, 1, "", "", "", "", 20000, "", "2015-03-02" },
             new object[] { 12, 3, 13, 3, 1, "1", "123-45", "", "", 30000, "", "2015-03-02" },
@@ -43,20 +43,8 @@ public class ReportTests
             new object[] { 21, 1, 2, 4, 1, "", "", "", "", 30000, "", "2015-03-05" },
             new object[] { 22, 4, 14, 4, 1, "", "", "1", "123-45", 40000, "", "2015-03-20" },
             new object[] { 23, 4, 32, 4, 1, "1", "", "", "", 5000, "", "2015-04-10" } })
-            Exec(db, "insert into Call(keyindex,atype,call_type,o_num,u_num,in_num,in_number,out_num,out_number,call_price,call_option,cdate) values(?,?,?,?,?,?,?,?,?,?,?,?)", r);
+            Shop.Sql(db, "insert into Call(keyindex,atype,call_type,o_num,u_num,in_num,in_number,out_num,out_number,call_price,call_option,cdate) values(?,?,?,?,?,?,?,?,?,?,?,?)", r);
         return new DBCONN2(db);
-    }
-
-    // The program's OLE DB command type (this project also sees the framework's type of that name).
-    static T New<T>(T like) where T : new() => new T();
-
-    static void Exec(DBCONN db, string sql, params object[] values)
-    {
-        var c = New(db.public_adapter.SelectCommand);
-        c.Connection = db.Oledbconn;
-        c.CommandText = sql;
-        foreach (object v in values) c.Parameters.AddWithValue("@p" + c.Parameters.Count, v);
-        c.ExecuteNonQuery();
     }
 
     static DataTable Run(DBCONN2 r, string report, string from, string to, string o1 = "", string o2 = "", string u1 = "", string u2 = "")

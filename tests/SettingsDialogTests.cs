@@ -26,11 +26,6 @@ public class SettingsDialogTests
         return (T)typeof(INPUTCONFIG).GetField(name, BindingFlags.NonPublic | BindingFlags.Public | BindingFlags.Instance).GetValue(d);
     }
 
-    static void Raise(Control c, string method, EventArgs e)
-    {
-        c.GetType().GetMethod(method, BindingFlags.NonPublic | BindingFlags.Instance).Invoke(c, new object[] { e });
-    }
-
     static void Probe(string from, string to)
     {
         string path = Shop.PathOf("probe.xml");
@@ -153,20 +148,13 @@ public class SettingsDialogTests
             catch { }
         });
         // CallApiService reads the address from the config file, so the dialog runs in a domain whose config names the listener.
-        string config = Path.GetTempFileName();
-        File.WriteAllText(config, File.ReadAllText(AppDomain.CurrentDomain.SetupInformation.ConfigurationFile)
-            .Replace(ConfigurationManager.AppSettings["ApiBaseAddress"], address));
-        AppDomain domain = AppDomain.CreateDomain("api", null, new AppDomainSetup { ApplicationBase = AppDomain.CurrentDomain.BaseDirectory, ConfigurationFile = config });
         try
         {
-            domain.DoCallBack(SenderLists);
-            Assert.Equal("031-111-2222 02-333-4444 @0|031-111-2222 02-333-4444 @0| @-1| @-1", domain.GetData("lists"));
+            Assert.Equal("031-111-2222 02-333-4444 @0|031-111-2222 02-333-4444 @0| @-1| @-1", (string)Shop.WithApiAt(address, SenderLists));
             Assert.Equal(new[] { "/sendnumbers?webid=easypanme", "/sendnumbers?webid=easypanme" }, asked);
         }
         finally
         {
-            AppDomain.Unload(domain);
-            File.Delete(config);
             http.Close();
         }
     }
@@ -192,7 +180,7 @@ public class SettingsDialogTests
             using (INPUTCONFIG d = new INPUTCONFIG(db, 5, 0, null))
                 lists.Add(list(d));
         }
-        AppDomain.CurrentDomain.SetData("lists", string.Join("|", lists));
+        AppDomain.CurrentDomain.SetData("result", string.Join("|", lists));
     }
 
     [Fact]
@@ -211,7 +199,7 @@ public class SettingsDialogTests
             Assert.StartsWith("웹아이디를 입력해 주세요|", seen[0]);
             Assert.Same(F<Control>(d, "Textbox_office_web_id"), d.ActiveControl);
             Assert.Empty(Dialogs.Answer(() => box.Checked = false));
-            Raise(F<Control>(d, "btnDataSaveInfo"), "OnClick", EventArgs.Empty);
+            Dialogs.Raise(F<Control>(d, "btnDataSaveInfo"), "OnClick", EventArgs.Empty);
         }
         for (int i = 0; i < 50 && !File.Exists(log); i++) Thread.Sleep(100);
         Thread.Sleep(200);
@@ -298,8 +286,8 @@ public class SettingsDialogTests
         {
             Control field = F<Control>(d, from);
             field.Focus();
-            Raise(field, "OnKeyPress", new KeyPressEventArgs('\r'));
-            Raise(field, "OnKeyPress", new KeyPressEventArgs('a'));
+            Dialogs.Raise(field, "OnKeyPress", new KeyPressEventArgs('\r'));
+            Dialogs.Raise(field, "OnKeyPress", new KeyPressEventArgs('a'));
             Assert.Same(F<Control>(d, to), d.ActiveControl);
         }
     }

@@ -68,18 +68,6 @@ public class SharedHelperTests
         return db;
     }
 
-    // The program's OleDbCommand, whose name System.Data also has.
-    static T New<T>(T like) where T : new() { return new T(); }
-
-    static void Sql(DBCONN db, string sql, params object[] values)
-    {
-        var command = New(db.public_adapter.SelectCommand);
-        command.Connection = db.Oledbconn;
-        command.CommandText = sql;
-        foreach (object v in values) command.Parameters.AddWithValue("?", v);
-        command.ExecuteNonQuery();
-    }
-
     [Theory]
     [InlineData(FormWindowState.Normal, "Normal")]
     [InlineData(FormWindowState.Maximized, "Max")]
@@ -265,8 +253,8 @@ public class SharedHelperTests
     {
         DBCONN db = Open();
         string insert = "insert into Office (ocode, onames, oname, ophone, ofax, oemail, otype, use_type) values (?, ?, ?, ?, '', '', ?, ?)";
-        Sql(db, insert, "B001", "양쪽상회", "박양쪽", "031-333-3333", 3, 1);
-        Sql(db, insert, "C001", "카드상회", "최카드", "010-444-4444", 4, 0);
+        Shop.Sql(db, insert, "B001", "양쪽상회", "박양쪽", "031-333-3333", 3, 1);
+        Shop.Sql(db, insert, "C001", "카드상회", "최카드", "010-444-4444", 4, 0);
         Assert.Equal(codes, string.Join(",", clsEasyFax.Get_Office(text, type, use).Rows.Cast<DataRow>().Select(r => r["거래처코드"])));
         Assert.Empty(Log());
     }
@@ -281,7 +269,7 @@ public class SharedHelperTests
         Assert.Empty(clsEasyFax.Get_Office(99).Rows);
         Assert.Equal("02-123-4568", clsEasyFax.Get_Admin_Fax());
         Assert.Equal(new object[] { "이지판매상회", "sample@example.com" }, clsEasyFax.Get_Admin_Mail().Rows[0].ItemArray);
-        Sql(db, "update Admin set fax = ?, email = ?", "031-555-5555", "shop@example.com");
+        Shop.Sql(db, "update Admin set fax = ?, email = ?", "031-555-5555", "shop@example.com");
         Assert.Equal("031-555-5555", clsEasyFax.Get_Admin_Fax());
         Assert.Equal("shop@example.com", clsEasyFax.Get_Admin_Mail().Rows[0]["메일주소"]);
     }

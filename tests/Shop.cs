@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Configuration;
 using System.IO;
 using System.Linq;
 using System.Windows.Forms;
@@ -41,6 +42,45 @@ static class Shop
     }
 
     public static string ErrLog { get { return File.Exists(PathOf("err.log")) ? File.ReadAllText(PathOf("err.log")) : ""; } }
+
+    // The program's OLE DB command type (this project also sees the framework's type of that name).
+    static T New<T>(T like) where T : new() { return new T(); }
+
+    /// <summary>
+    /// Runs sql on the shop's connection with values bound in order, for rows the program has no call to write.
+    /// </summary>
+    public static void Sql(DBCONN db, string sql, params object[] values)
+    {
+        var command = New(db.public_adapter.SelectCommand);
+        command.Connection = db.Oledbconn;
+        command.CommandText = sql;
+        foreach (object v in values) command.Parameters.AddWithValue("?", v);
+        command.ExecuteNonQuery();
+    }
+
+    /// <summary>
+    /// Runs call in an app domain whose config file sends ApiBaseAddress to address; gives back what call left
+    /// there under "result". data is handed in under "data".
+    /// </summary>
+    public static object WithApiAt(string address, CrossAppDomainDelegate call, object data = null)
+    {
+        string config = Path.GetTempFileName();
+        File.WriteAllText(config, File.ReadAllText(AppDomain.CurrentDomain.SetupInformation.ConfigurationFile)
+            .Replace(ConfigurationManager.AppSettings["ApiBaseAddress"], address));
+        AppDomain domain = AppDomain.CreateDomain("api", null,
+            new AppDomainSetup { ApplicationBase = AppDomain.CurrentDomain.BaseDirectory, ConfigurationFile = config });
+        try
+        {
+            domain.SetData("data", data);
+            domain.DoCallBack(call);
+            return domain.GetData("result");
+        }
+        finally
+        {
+            AppDomain.Unload(domain);
+            File.Delete(config);
+        }
+    }
 }
 
 /// <summary>
@@ -73,6 +113,14 @@ static class Dialogs
         try { action(); }
         finally { timer.Stop(); timer.Dispose(); }
         return seen;
+    }
+
+    /// <summary>
+    /// Raises a control's event through its protected On... method, as a user's action would.
+    /// </summary>
+    public static void Raise(Control control, string method, EventArgs e)
+    {
+        control.GetType().GetMethod(method, System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).Invoke(control, new object[] { e });
     }
 
     static IEnumerable<string> Texts(Control c)

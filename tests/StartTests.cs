@@ -27,8 +27,6 @@ public class StartTests : IDisposable
 
     static T Find<T>(Control parent, string name) where T : Control { return (T)parent.Controls.Find(name, true).Single(); }
 
-    static void Click(Control c) { typeof(Control).GetMethod("OnClick", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).Invoke(c, new object[] { EventArgs.Empty }); }
-
     static MAIN Start(Action<Form> answer = null)
     {
         MAIN main = null;
@@ -158,10 +156,10 @@ public class StartTests : IDisposable
         Assert.All(steps, n => Assert.True(Find<Panel>(main, n).Visible));
         string log = Path.GetTempFileName();
         Environment.SetEnvironmentVariable("EXPLORER_LOG", log);
-        Click(Find<Panel>(main, "lblStep5"));
+        Dialogs.Raise(Find<Panel>(main, "lblStep5"), "OnClick", EventArgs.Empty);
         for (int i = 0; i < 50 && File.ReadAllText(log) == ""; i++) System.Threading.Thread.Sleep(100);
         Assert.Equal("http://www.vendor-manual.example/manual05.php", File.ReadAllText(log).Trim());
-        Click(Find<Panel>(main, "lblStepExit"));
+        Dialogs.Raise(Find<Panel>(main, "lblStepExit"), "OnClick", EventArgs.Empty);
         Assert.All(steps, n => Assert.False(Find<Panel>(main, n).Visible));
         Close(main, true);
         // The one entry a good start leaves is the encoded database password, which this build holds only as a placeholder.

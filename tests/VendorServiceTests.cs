@@ -32,22 +32,7 @@ public class VendorServiceTests
     /// </summary>
     static string WithNoServer(Func<object> call)
     {
-        string config = Path.GetTempFileName();
-        File.WriteAllText(config, File.ReadAllText(AppDomain.CurrentDomain.SetupInformation.ConfigurationFile)
-            .Replace(ConfigurationManager.AppSettings["ApiBaseAddress"], NoServer));
-        AppDomain domain = AppDomain.CreateDomain("no-server", null,
-            new AppDomainSetup { ApplicationBase = AppDomain.CurrentDomain.BaseDirectory, ConfigurationFile = config });
-        try
-        {
-            domain.SetData("call", call);
-            domain.DoCallBack(() => AppDomain.CurrentDomain.SetData("result", "" + ((Func<object>)AppDomain.CurrentDomain.GetData("call"))()));
-            return (string)domain.GetData("result");
-        }
-        finally
-        {
-            AppDomain.Unload(domain);
-            File.Delete(config);
-        }
+        return (string)Shop.WithApiAt(NoServer, () => AppDomain.CurrentDomain.SetData("result", "" + ((Func<object>)AppDomain.CurrentDomain.GetData("data"))()), call);
     }
 
     static void NewOrder(long keyindex)
@@ -56,11 +41,6 @@ public class VendorServiceTests
         DB_Orders.ORD_KEYINDEX = keyindex;
         DB_Orders.ORD_ADATE = "2024-05-02";
         SelvaLin_Common.WebID = "hong01";
-    }
-
-    static void Raise(Control control, string method, EventArgs e)
-    {
-        control.GetType().GetMethod(method, BindingFlags.NonPublic | BindingFlags.Instance).Invoke(control, new object[] { e });
     }
 
     [Fact]
@@ -161,9 +141,9 @@ public class VendorServiceTests
             Shop.Open();
             using (frmEND end = new frmEND())
             {
-                Raise(end.Controls.Find("picbox", true)[0], "OnClick", EventArgs.Empty);
+                Dialogs.Raise(end.Controls.Find("picbox", true)[0], "OnClick", EventArgs.Empty);
                 LinkLabel link = (LinkLabel)end.Controls.Find("Link_relation", true)[0];
-                Raise(link, "OnLinkClicked", new LinkLabelLinkClickedEventArgs(link.Links[0]));
+                Dialogs.Raise(link, "OnLinkClicked", new LinkLabelLinkClickedEventArgs(link.Links[0]));
             }
             string[] expected = { "https://www.vendor.example/html/04/02.php", "https://www.vendor.example/html/04/02.php" };
             for (int i = 0; i < 100 && (!File.Exists(log) || File.ReadAllLines(log).Length < expected.Length); i++) Thread.Sleep(100);
