@@ -143,7 +143,7 @@ namespace selvalin
             config.Tables.Add("version").Columns.Add("number");
             config.Tables["version"].Rows.Add(config_version);
             DataTable form = config.Tables.Add("form");
-            foreach (string column in new string[] { "name", "state", "x", "y", "width", "height" })
+            foreach (string column in SelvaLin_Common.form_columns)
                 form.Columns.Add(column);
             config.WriteXml(file, XmlWriteMode.WriteSchema);
             return false;

@@ -19,27 +19,30 @@ namespace selvalin
             SelvaLin_Common.exception(ee);
         }
 
+        private Dictionary<string, string> probe_values;
+
         /// <summary>
         /// The text of each setting in probe.xml (the elements of its sections, as DBCONN.xml_setting writes
-        /// them) by element name; empty when the file can't be read.
+        /// them) by element name, read once for the dialog; empty when the file can't be read.
         /// </summary>
         private Dictionary<string, string> probe_settings()
         {
-            Dictionary<string, string> settings = new Dictionary<string, string>();
+            if (probe_values != null) return probe_values;
+            probe_values = new Dictionary<string, string>();
             try
             {
                 XmlDocument probe = new XmlDocument();
                 probe.Load(Application.StartupPath + "\\probe.xml");
                 foreach (XmlElement setting in probe.SelectNodes("/*/*/*"))
                 {
-                    settings[setting.Name] = setting.InnerText.Trim();
+                    probe_values[setting.Name] = setting.InnerText.Trim();
                 }
             }
             catch (Exception e)
             {
                 exception(e.ToString());
             }
-            return settings;
+            return probe_values;
         }
 
         /// <summary>

@@ -121,6 +121,11 @@ namespace selvalin
         /// </summary>
         /// <param name="frm"></param>
         /// <param name="xml_type"></param>
+        /// <summary>
+        /// config.xml 의 form 테이블 열 (폼 이름, 상태, 자리, 크기)
+        /// </summary>
+        public static readonly string[] form_columns = { "name", "state", "x", "y", "width", "height" };
+
         public static void Form_Location_Save(DevExpress.XtraEditors.XtraForm frm, string xml_type)
         {
             string file = Application.StartupPath + "\\config.xml";
@@ -136,7 +141,7 @@ namespace selvalin
                     ds.Tables.Add("form");
                 }
                 DataTable form = ds.Tables["form"];
-                foreach (string column in new string[] { "name", "state", "x", "y", "width", "height" })
+                foreach (string column in form_columns)
                 {
                     if (!form.Columns.Contains(column))
                     {

@@ -19,6 +19,7 @@ namespace System.Data.OleDb
             "else", "end", "set", "values", "into", "update", "delete", "insert", "union", "all", "exists", "top", "escape" };
         static readonly Regex SourceAlias = new Regex(@"(?i)\b(?:from|join)[\s(]+([\w\[\]`]+)(?:\s+(?:as\s+)?(?!(?:left|right|inner|outer|join|on|where|order|group|having|union)\b)([\w\[\]`]+))?");
         static readonly CultureInfo Inv = CultureInfo.InvariantCulture;
+        static readonly HashSet<string> Comparisons = new HashSet<string> { "=", "<>", "<", ">", "<=", ">=" };
 
         internal static void Register()
         {
@@ -111,7 +112,7 @@ namespace System.Data.OleDb
                     items.Add(it);
                 }
                 for (int i = 2; i < items.Count; i++)
-                    if (items[i - 2].kind == 'N' && "= <> < > <= >=".Split(' ').Contains(items[i - 1].text) && items[i].kind == 'A' && char.IsDigit(items[i].text[0]))
+                    if (items[i - 2].kind == 'N' && Comparisons.Contains(items[i - 1].text) && items[i].kind == 'A' && char.IsDigit(items[i].text[0]))
                         items[i].text = "jet_num(" + items[i - 2].text + ", " + items[i].text + ")";
                 var sb = new StringBuilder();
                 for (int i = 0; i < items.Count;)
