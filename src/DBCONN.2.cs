@@ -582,7 +582,7 @@ namespace selvalin
                 }
                 else if (otype == "매입" || otype == "발주")
                 {
-                    Oledbcomm.CommandText = "select num,onames AS name, ocode AS code from Office where otype in (1,3) " + usetype + " and use_type='"+use_type+"' and onames like '%'+@oname+'%' order by onames";
+                    Oledbcomm.CommandText = "select num,onames AS name, ocode AS code from Office where otype in (1,3) " + usetype + " and onames like '%'+@oname+'%' order by onames";
                 }
                 else
                 {
@@ -1026,9 +1026,9 @@ namespace selvalin
                 // This is the last day of the month. For example, 2015-02-01 gives 2015-02-28.
                 DateTime enddate = selectedDate.AddMonths(1).AddDays(-1);
 
-                // The count takes users with udate on or before the fixed date whose odate is on
-                // or after the start of the month. The second range already covers the first.
-                Oledbcomm.CommandText = string.Format("SELECT count(*) From Users WHERE  Users.udate <= #01/01/2015# and ((Users.odate >= '{0}' and Users.odate <= '{1}') or (Users.odate >= '{1}'))", selectedDate.ToString("yyyy-MM-dd"), enddate.ToString("yyyy-MM-dd"));
+                // The count takes users with udate on or before the first day of the month whose odate
+                // is on or after the start of the month. The second range already covers the first.
+                Oledbcomm.CommandText = string.Format("SELECT count(*) From Users WHERE  Users.udate <= #{2}# and ((Users.odate >= '{0}' and Users.odate <= '{1}') or (Users.odate >= '{1}'))", selectedDate.ToString("yyyy-MM-dd"), enddate.ToString("yyyy-MM-dd"), selectedDate.ToString("MM/dd/yyyy").Replace('-', '/'));
                 Int64 user_count = 0;
                 user_count = Convert.ToInt64(Oledbcomm.ExecuteScalar());
 

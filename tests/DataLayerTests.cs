@@ -169,6 +169,7 @@ public class DataLayerTests
         X(db, "update Products set box=1 where num=2");
         Assert.Equal(new[] { "샘플매출처" }, Col(db.quick_search_office("샘플", "매출"), "name"));
         Assert.Equal(new[] { "샘플매입처" }, Col(db.quick_search_office("매입", "발주"), "name"));
+        Assert.Equal(new[] { "샘플매입처" }, Col(db.quick_search_office("샘플", "매입", 2), "name"));
         Assert.Equal(new[] { "샘플매입처", "샘플매출처" }, Col(db.quick_search_office("", "", 2), "name"));
         Assert.Empty(db.quick_search_office("샘플", "", 1).Rows);
         Assert.Equal(new[] { "임대료" }, Col(db.quick_search_inout("임대"), "name"));
