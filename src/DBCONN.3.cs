@@ -291,7 +291,7 @@ firstdate.ToString("yyyy"), firstdate.ToString("MM"), firstdate.ToString("MM/dd/
 
                 Oledbcomm.CommandText = string.Format(
 @"SELECT num, list_num, user_num, '' as  complete_recv, NOW() as edate, '{3}' as yy, '{4}' as mm, '' as memo, '' as memo_admin, stype, price_ref, amount, amount_max, price_basic, price_recv, price_deduct, price_benefit 
-FROM EmpSalary WHERE yy={1:d4} and mm = {2:d2} and user_num={0}", user_num, before_yyyy, before_mm, current_yyyy, current_mm);
+FROM EmpSalary WHERE yy='{1:d4}' and mm = '{2:d2}' and user_num={0}", user_num, before_yyyy, before_mm, current_yyyy, current_mm);
                 Oledbadapter.SelectCommand = Oledbcomm;
                 Oledbadapter.Fill(dt);
             }

@@ -6,26 +6,26 @@ using Xunit;
 
 public class PayrollTests
 {
-    static readonly DateTime Feb = new DateTime(2015, 2, 1), Mar = new DateTime(2015, 3, 1);
+    static readonly DateTime Feb = new DateTime(2025, 2, 1), Mar = new DateTime(2025, 3, 1);
     DBCONN db;
     long list, s1, s2;
 
-    // February 2015: users 1 (the shipped sample), 2 and 3 employed, 4 gone in January. Users 1 and 2 get salaries from
+    // February 2025: users 1 (the shipped sample), 2 and 3 employed, 4 gone in January. Users 1 and 2 get salaries from
     // their rows of the month's user list, with pay items 1-2 and deduction item 3; user 1 is paid on the 25th.
     public PayrollTests()
     {
         db = Shop.Open();
         Shop.Sql(db, "INSERT INTO Part (part_code, part_name) VALUES (?, ?)", "P1", "영업부");
         foreach (object[] u in new[] {
-            new object[] { "U002", "이사원", 1, 1, "10", 1800000, 1, new DateTime(2014, 3, 1), "9999-12-31" },
-            new object[] { "U003", "박사원", 1, 2, "10", 10000, 160, new DateTime(2014, 6, 1), "9999-12-31" },
-            new object[] { "U004", "최퇴사", 0, 1, "10", 1500000, 1, new DateTime(2013, 1, 1), "2015-01-31" } })
+            new object[] { "U002", "이사원", 1, 1, "10", 1800000, 1, new DateTime(2024, 3, 1), "9999-12-31" },
+            new object[] { "U003", "박사원", 1, 2, "10", 10000, 160, new DateTime(2024, 6, 1), "9999-12-31" },
+            new object[] { "U004", "최퇴사", 0, 1, "10", 1500000, 1, new DateTime(2023, 1, 1), "2025-01-31" } })
             Shop.Sql(db, "INSERT INTO Users (ucode, uname, part_num, stype, sDate, price, amount, udate, odate) VALUES (?, ?, ?, ?, ?, ?, ?, ?, ?)", u);
-        db.AddSalaryLIst("2015", "02");
+        db.AddSalaryLIst("2025", "02");
         list = (long)db.Db_EmpSalaryList(DateTime.Today.AddDays(-1), DateTime.Today).Rows[0]["num"];
         Assert.Equal(3, db.Db_insertEmpAttr("식대", "rec", 0m, '1', 100000) + db.Db_insertEmpAttr("직책수당", "rec", 0m, '0', 200000)
             + db.Db_insertEmpAttr("국민연금", "ded", 0.045m, '1', 100000));
-        DataTable users = db.Db_EmpSalaryUserList("2015", "02");
+        DataTable users = db.Db_EmpSalaryUserList("2025", "02");
         s1 = Salary(users, 1, 2000000, 300000, 100000);
         s2 = Salary(users, 2, 1800000, 100000, 50000);
         Item(s1, 1, 100000, 1);
@@ -33,7 +33,7 @@ public class PayrollTests
         Item(s1, 3, 100000);
         Item(s2, 1, 100000, 1);
         Item(s2, 3, 50000);
-        Assert.True(db.Db_completeRecv(s1, new DateTime(2015, 2, 25)));
+        Assert.True(db.Db_completeRecv(s1, new DateTime(2025, 2, 25)));
     }
 
     long Salary(DataTable users, long user, long basic, long recv, long deduct)
@@ -41,16 +41,16 @@ public class PayrollTests
         DataTable one = users.Clone();
         one.ImportRow(users.Select("user_num=" + user)[0]);
         DataRow r = one.Rows[0];
-        r["yy"] = "2015"; r["mm"] = "2";
+        r["yy"] = "2025"; r["mm"] = "2";
         r["price_basic"] = basic; r["price_recv"] = recv; r["price_deduct"] = deduct; r["price_benefit"] = recv - deduct;
-        return db.Db_insertNewEmpSalary(list, user, 2015, 2, one);
+        return db.Db_insertNewEmpSalary(list, user, 2025, 2, one);
     }
 
     // Pay items (apply given) and deductions: src has no call that writes them.
     void Item(long salary, int attr, int price, int? apply = null)
     {
-        if (apply == null) Shop.Sql(db, "INSERT INTO EmpDeduct (list_num, yy, mm, attr_num, price) VALUES (?, ?, ?, ?, ?)", salary, "2015", "02", attr, price);
-        else Shop.Sql(db, "INSERT INTO EmpRecv (list_num, yy, mm, attr_num, price, apply) VALUES (?, ?, ?, ?, ?, ?)", salary, "2015", "02", attr, price, apply);
+        if (apply == null) Shop.Sql(db, "INSERT INTO EmpDeduct (list_num, yy, mm, attr_num, price) VALUES (?, ?, ?, ?, ?)", salary, "2025", "02", attr, price);
+        else Shop.Sql(db, "INSERT INTO EmpRecv (list_num, yy, mm, attr_num, price, apply) VALUES (?, ?, ?, ?, ?, ?)", salary, "2025", "02", attr, price, apply);
     }
 
     static string Col(DataTable t, string column) { return string.Join(",", t.Rows.Cast<DataRow>().Select(r => r[column])); }
@@ -58,10 +58,10 @@ public class PayrollTests
     [Fact]
     public void MonthlyListCountsUsersEmployedThenAndGoesWithItsSalariesAndItems()
     {
-        Assert.False(db.Check_salary("2015", "02"));
-        Assert.True(db.Check_salary("2015", "03"));
+        Assert.False(db.Check_salary("2025", "02"));
+        Assert.True(db.Check_salary("2025", "03"));
         DataTable lists = db.Db_EmpSalaryList(DateTime.Today.AddDays(-1), DateTime.Today);
-        Assert.Equal("2015-02/3", lists.Rows[0]["mm"] + "/" + lists.Rows[0]["user_count"]);
+        Assert.Equal("2025-02/3", lists.Rows[0]["mm"] + "/" + lists.Rows[0]["user_count"]);
         Assert.Empty(db.Db_EmpSalaryList(DateTime.Today.AddDays(1), DateTime.Today.AddDays(30)).Rows);
         Assert.True(db.Db_updateEmpSalaryNotice(list, "2월 급여"));
         Assert.Equal("2월 급여", db.Db_salary(list).Rows[0]["notice"]);
@@ -78,9 +78,9 @@ public class PayrollTests
         Assert.Equal("1990-01-01", all.Rows[0]["u_date"]);
         Assert.Equal("이사원,박사원", Col(db.Db_salary_user("사원"), "uname"));
         DataRow l = db.Db_salary(list).Rows[0];
-        Assert.Equal("2015/02/3", string.Join("/", l["yy"], l["mm"], l["user_count"]));
+        Assert.Equal("2025/02/3", string.Join("/", l["yy"], l["mm"], l["user_count"]));
 
-        DataTable month = db.Db_EmpSalaryUserList("2015", "02");
+        DataTable month = db.Db_EmpSalaryUserList("2025", "02");
         Assert.Equal("1,2,3", Col(month, "user_num"));
         Assert.Equal("입력,입력,미입력", Col(month, "planned"));
         Assert.Equal(s1 + "," + s2 + ",-1", Col(month, "salary_num"));
@@ -93,7 +93,7 @@ public class PayrollTests
         DataRow item = db.Db_EmpSalaryItem(list, 2).Rows[0];
         Assert.Equal("이사원/영업부/02//1800000/100000/50000/50000", string.Join("/", item["uname"], item["part_name"], item["mm"], item["complete_recv"],
             item["price_basic"], item["price_recv"], item["price_deduct"], item["price_benefit"]));
-        Assert.Equal(s2, db.getEmpSalaryNum(2, 2015, 2));
+        Assert.Equal(s2, db.getEmpSalaryNum(2, 2025, 2));
         Assert.True(db.Db_deleteEmpSalary(s2));
         Assert.False(db.Db_deleteEmpSalary(s2));
         Assert.Equal(0, db.Db_check_EmpSalary(list, 2));
@@ -105,20 +105,20 @@ public class PayrollTests
         Assert.Equal("Success", db.Db_mtotalEmpSalaryList(list, Feb));
         DataRow t = db.Db_salary(list).Rows[0];
         Assert.Equal("4050000/3/1/1/2/1", string.Join("/", t["price_total"], t["user_count"], t["user_nplan"], t["user_plan"], t["user_nrecv"], t["user_recv"]));
-        // December 2014 has no salaries; all four users were employed on its first day, users 2 and 3 hired that year.
-        db.AddSalaryLIst("2014", "12");
-        long dec = (long)db.Db_EmpSalaryList(DateTime.Today.AddDays(-1), DateTime.Today).Select("mm='2014-12'").Single()["num"];
-        Assert.Equal("Success", db.Db_mtotalEmpSalaryList(dec, new DateTime(2014, 12, 1)));
+        // December 2024 has no salaries; all four users were employed on its first day, users 2 and 3 hired that year.
+        db.AddSalaryLIst("2024", "12");
+        long dec = (long)db.Db_EmpSalaryList(DateTime.Today.AddDays(-1), DateTime.Today).Select("mm='2024-12'").Single()["num"];
+        Assert.Equal("Success", db.Db_mtotalEmpSalaryList(dec, new DateTime(2024, 12, 1)));
         t = db.Db_salary(dec).Rows[0];
         Assert.Equal("0/4/4/0/4/0", string.Join("/", t["price_total"], t["user_count"], t["user_nplan"], t["user_plan"], t["user_nrecv"], t["user_recv"]));
 
         Assert.Equal(1, db.Db_check_BeforeEmpSalaryItem(1, Feb.AddDays(9)));
         Assert.Equal(0, db.Db_check_BeforeEmpSalaryItem(1, Mar));
-        // Its yy=2015 and mm=02 compare Text columns with numbers, which Jet refuses: no copy of last month comes back.
-        Assert.Empty(db.Db_getBeforeEmpSalary(1, "2015", "02", "2015", "03").Rows);
-        Assert.Contains("Data type mismatch in criteria expression.", Shop.ErrLog);
+        // User 1's paid February salary, copied unpaid as March's.
+        DataRow copy = db.Db_getBeforeEmpSalary(1, "2025", "02", "2025", "03").Rows.Cast<DataRow>().Single();
+        Assert.Equal("2025/03/2000000/", string.Join("/", copy["yy"], copy["mm"], copy["price_basic"], copy["complete_recv"]));
         DataRow slip = db.Db_ReportEmpSalary(s1).Rows.Cast<DataRow>().Single();
-        Assert.Equal("김직원/U001/2015/02/2000000", string.Join("/", slip["uname"], slip["ucode"], slip["yy"], slip["mm"], slip["price_basic"]));
+        Assert.Equal("김직원/U001/2025/02/2000000", string.Join("/", slip["uname"], slip["ucode"], slip["yy"], slip["mm"], slip["price_basic"]));
     }
 
     [Fact]
@@ -186,8 +186,8 @@ public class PayrollTests
     [Fact]
     public void MonthWithNoListHasOnlyUnplannedUsers()
     {
-        Assert.Equal("미입력,미입력,미입력", Col(db.Db_EmpSalaryUserList("2015", "03"), "planned"));
-        Assert.Equal(0, db.getEmpSalaryNum(1, 2015, 3));
+        Assert.Equal("미입력,미입력,미입력", Col(db.Db_EmpSalaryUserList("2025", "03"), "planned"));
+        Assert.Equal(0, db.getEmpSalaryNum(1, 2025, 3));
         Assert.Empty(db.Db_salary(list + 1).Rows);
         Assert.False(db.Db_updateEmpSalaryNotice(list + 1, "3월"));
     }
