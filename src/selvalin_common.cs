@@ -117,15 +117,15 @@ namespace selvalin
         }
 
         /// <summary>
-        /// 폼자리 & 폼크기 저장하기 (Form_Location_Load 가 읽는 config.xml 의 form 테이블)
-        /// </summary>
-        /// <param name="frm"></param>
-        /// <param name="xml_type"></param>
-        /// <summary>
         /// config.xml 의 form 테이블 열 (폼 이름, 상태, 자리, 크기)
         /// </summary>
         public static readonly string[] form_columns = { "name", "state", "x", "y", "width", "height" };
 
+        /// <summary>
+        /// 폼자리 & 폼크기 저장하기 (Form_Location_Load 가 읽는 config.xml 의 form 테이블)
+        /// </summary>
+        /// <param name="frm"></param>
+        /// <param name="xml_type"></param>
         public static void Form_Location_Save(DevExpress.XtraEditors.XtraForm frm, string xml_type)
         {
             string file = Application.StartupPath + "\\config.xml";
