@@ -2,6 +2,7 @@ using System;
 using System.Linq;
 using System.Text.RegularExpressions;
 using System.Windows.Forms;
+using System.Configuration;
 using System.Data;
 using System.Data.Sql;
 using System.Data.SqlClient;
@@ -31,15 +32,15 @@ namespace selvalin
 
             if(ftpType == FtpType.Mail)
             {
-                ftpConnInfo = new FtpConn("ftp://upload.example:2100/mail_send/file/" + inputFile, "FTP_USER", "FTP_PASSWORD");
+                ftpConnInfo = new FtpConn("ftp://upload.example:2100/mail_send/file/" + inputFile, ConfigurationManager.AppSettings["FtpUser"], ConfigurationManager.AppSettings["FtpPassword"]);
             }
             else if (ftpType == FtpType.Salary)
             {
-                ftpConnInfo = new FtpConn("ftp://upload.example:2100/mail_send/file/salary/" + inputFile, "FTP_USER", "FTP_PASSWORD");
+                ftpConnInfo = new FtpConn("ftp://upload.example:2100/mail_send/file/salary/" + inputFile, ConfigurationManager.AppSettings["FtpUser"], ConfigurationManager.AppSettings["FtpPassword"]);
             }
             else
             {
-                ftpConnInfo = new FtpConn("ftp://fax.example:2100/j_uds_all-2.0.0.6/spool/" + inputFile, "FAX_FTP_USER", "FAX_FTP_PASSWORD");
+                ftpConnInfo = new FtpConn("ftp://fax.example:2100/j_uds_all-2.0.0.6/spool/" + inputFile, ConfigurationManager.AppSettings["FaxFtpUser"], ConfigurationManager.AppSettings["FaxFtpPassword"]);
             }
 
             if (ftpConnInfo == null || ftpConnInfo.FtpPath.Scheme != Uri.UriSchemeFtp)

@@ -59,14 +59,14 @@ static class Shop
     }
 
     /// <summary>
-    /// Runs call in an app domain whose config file sends ApiBaseAddress to address; gives back what call left
-    /// there under "result". data is handed in under "data".
+    /// Runs call in an app domain whose config file sends ApiBaseAddress (or the setting key) to address; gives back
+    /// what call left there under "result". data is handed in under "data".
     /// </summary>
-    public static object WithApiAt(string address, CrossAppDomainDelegate call, object data = null)
+    public static object WithApiAt(string address, CrossAppDomainDelegate call, object data = null, string key = "ApiBaseAddress")
     {
         string config = Path.GetTempFileName();
         File.WriteAllText(config, File.ReadAllText(AppDomain.CurrentDomain.SetupInformation.ConfigurationFile)
-            .Replace(ConfigurationManager.AppSettings["ApiBaseAddress"], address));
+            .Replace(ConfigurationManager.AppSettings[key], address));
         AppDomain domain = AppDomain.CreateDomain("api", null,
             new AppDomainSetup { ApplicationBase = AppDomain.CurrentDomain.BaseDirectory, ConfigurationFile = config });
         try

@@ -128,6 +128,16 @@ public class VendorServiceTests
         try { Assert.Single(Dialogs.Answer(() => got = clsEasyFax.FtpUpload("no-such-folder/x.pdf", FtpType.Fax))); }
         finally { Directory.Delete("no-such-folder", true); }
         Assert.Equal("", got);
+        // The server's account comes from the config file: another password there is refused.
+        Assert.Equal("|1", Shop.WithApiAt("not-the-password", () =>
+        {
+            Shop.Open();
+            File.WriteAllText("x.pdf", "x");
+            string sent = null;
+            int shown = Dialogs.Answer(() => sent = clsEasyFax.FtpUpload("x.pdf", FtpType.Fax)).Count;
+            File.Delete("x.pdf");
+            AppDomain.CurrentDomain.SetData("result", sent + "|" + shown);
+        }, null, "FaxFtpPassword"));
     }
 
     [Fact]
