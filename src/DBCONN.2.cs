@@ -554,8 +554,8 @@ namespace selvalin
             catch (Exception e)
             {
                 exception(e.ToString());
+                return false;
             }
-            // This always returns true, including when an exception was caught above.
             return true;
         }
 
@@ -746,16 +746,16 @@ namespace selvalin
                     kae_check = false;
             }
 
-            // The "EA" row is added when no "kae" row exists. The "개" row is added when no "ea"
+            // The "EA" row is added when no "ea" row exists. The "개" row is added when no "kae"
             // row exists.
-            if (kae_check)
+            if (punit_check)
             {
                 DataRow drow1 = dt.NewRow();
                 drow1["punit_name"] = "EA";
                 dt.Rows.Add(drow1);
             }
 
-            if (punit_check)
+            if (kae_check)
             {
                 DataRow drow1 = dt.NewRow();
                 drow1["punit_name"] = "개";
@@ -838,16 +838,15 @@ namespace selvalin
                     Oledbreader.Close();
 
                 }
-                // A bill counts as used when a call_type 23 row has an in_num that starts with its
-                // num, or when an Inout row points at it with iuact 3 or 5.
+                // A bill counts as used when a call_type 23 row has its num as in_num, or when an
+                // Inout row points at it with iuact 3 or 5.
                 for (int i = 0; i < dt.Rows.Count; i++)
                 {
                     Oledbcomm.Parameters.Clear();
                     Oledbcomm.Parameters.AddWithValue("@str", str);
-                    // @str is reused as a prefix for each bill num. For example, num 12 also
-                    // matches in_num 123.
+                    // @str is reused for each bill num.
                     Oledbcomm.Parameters["@str"].Value = dt.Rows[i]["num"].ToString();
-                    Oledbcomm.CommandText = "select count(*) from Call where call_type=23 and in_num like @str+'%'";
+                    Oledbcomm.CommandText = "select count(*) from Call where call_type=23 and in_num=@str";
                     if (Convert.ToInt32(Oledbcomm.ExecuteScalar().ToString()) > 0)
                     {
                         dt.Rows[i]["check"] = "true";

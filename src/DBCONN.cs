@@ -141,9 +141,10 @@ namespace selvalin
                     catch (System.Exception e)
                     {
                         // Any failure here (bad file, wrong password, missing Admin table) is
-                        // logged and shown, and then the user picks a new folder; the loop then
-                        // repeats.
+                        // logged and shown, the connection is closed, and then the user picks a new
+                        // folder; the loop then repeats.
                         exception(e.ToString());
+                        Oledb_Close();
                         new frmOffieMessage(mdbpoint).ShowDialog();
                         default_setting();
                         continue;
@@ -178,7 +179,7 @@ namespace selvalin
                 // with defaults.
                 if (!after_setup && info.Exists)
                 {
-                    XmlTextReader reader = new XmlTextReader(Application.StartupPath.ToString() + (@"\probe.xml"));
+                    using (XmlTextReader reader = new XmlTextReader(Application.StartupPath.ToString() + (@"\probe.xml")))
                     while (reader.Read())
                     {
                         if (reader.NodeType == XmlNodeType.Element)
@@ -322,7 +323,6 @@ namespace selvalin
                             }
                         }
                     }
-                    reader.Close();
                 }
                 else
                 {
@@ -774,14 +774,9 @@ namespace selvalin
                     if (count == 0)
                     {
                         Oledbcomm.CommandText = "insert into Products_punit(punit_name) values(@punit)";
-                        if (Oledbcomm.ExecuteNonQuery() == 1)
-                        {
-                            result = true;
-                        }
+                        Oledbcomm.ExecuteNonQuery();
                     }
-                    // If the unit name was already listed, the method returns the product result.
-                    // If the insert of a new unit succeeds, it returns true even when the product
-                    // write changed no row.
+                    // The method returns the product result, whether or not a new unit was listed.
                     return result;
                 }
             }
@@ -868,9 +863,7 @@ namespace selvalin
             {
                 exception(e.ToString());
             }
-            // This returns true on every path, including when a row is not changed or an error
-            // occurs.
-            return true;
+            return false;
         }
 
         /// <summary>

@@ -789,7 +789,7 @@ namespace selvalin
 
             try
             {
-                RegistryKey key = Registry.CurrentUser.OpenSubKey(BrowserEmulationKey, true);
+                RegistryKey key = Registry.CurrentUser.CreateSubKey(BrowserEmulationKey);
 
                 if (key != null)
                 {

@@ -80,6 +80,7 @@ public class DataLayerTests
         Assert.Equal("영업부", Q(db, "select part_name from Part"));
         Assert.True(db.Db_bank_input("B1", "국민", "123", "", true, -1, "", "", "홍"));
         Assert.True(db.Db_bank_input("B1", "국민", "456", "", false, 1, "", "", "홍"));
+        Assert.False(db.Db_bank_input("B1", "없음", "789", "", false, 99, "", "", "홍"));
         Assert.Equal("456|0", Q(db, "select banumber+'|'+cstr(baact) from Bank"));
         Assert.True(db.Db_card_input("C1", "비씨", 1.5, -1, ""));
         Assert.True(db.Db_card_input("C1", "비씨카드", 2.5, 1, ""));
@@ -165,7 +166,7 @@ public class DataLayerTests
         db.Db_bank_input("B1", "국민", "123-45", "", true, -1, "", "", "");
         db.Db_card_input("C1", "비씨", 0, -1, "");
         Ins(db, "insert into Item(icode,iuname,igname,irelative,iuact)", "('I6','임대료','고정비',2,1)", "('I7','이자수익','금융',1,7)");
-        Ins(db, "insert into Call(call_type,out_num,call_price,call_option,in_num)", "(21,'B-100',1000,'','')", "(21,'B-200',2000,'','')", "(22,'P-300',3000,'','')", "(23,'',0,'','2')");
+        Ins(db, "insert into Call(call_type,out_num,call_price,call_option,in_num)", "(21,'B-100',1000,'','')", "(21,'B-200',2000,'','')", "(22,'P-300',3000,'','')", "(23,'',0,'','2')", "(23,'',0,'','31')");
         X(db, "update Products set box=1 where num=2");
         Assert.Equal(new[] { "샘플매출처" }, Col(db.quick_search_office("샘플", "매출"), "name"));
         Assert.Equal(new[] { "샘플매입처" }, Col(db.quick_search_office("매입", "발주"), "name"));

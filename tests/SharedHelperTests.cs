@@ -394,9 +394,8 @@ public class SharedHelperTests
         try
         {
             Registry.CurrentUser.DeleteSubKeyTree(path, false);
-            Assert.False(sys.SetBrowserEmulationVersion(SYSCHECK.BrowserEmulationVersion.Version11));
-            Assert.Equal(SYSCHECK.BrowserEmulationVersion.Default, sys.GetBrowserEmulationVersion());
-            Registry.CurrentUser.CreateSubKey(path).Dispose();
+            Assert.True(sys.SetBrowserEmulationVersion(SYSCHECK.BrowserEmulationVersion.Version11));
+            Assert.Equal(SYSCHECK.BrowserEmulationVersion.Version11, sys.GetBrowserEmulationVersion());
             Assert.True(sys.SetBrowserEmulationVersion(SYSCHECK.BrowserEmulationVersion.Version10));
             using (RegistryKey key = Registry.CurrentUser.OpenSubKey(path))
                 Assert.Equal(10000, key.GetValue(Path.GetFileName(Environment.GetCommandLineArgs()[0])));
