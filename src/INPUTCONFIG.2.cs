@@ -11,28 +11,28 @@ namespace selvalin
     {
         private void txt_accident_A_KeyPress(object sender, System.Windows.Forms.KeyPressEventArgs e)
         {
-            // Key char 13 is Enter; it moves focus along the insurance fields, and the accident
-            // fields lead to the tax-free add button.
-            if (e.KeyChar == 13) btn_taxfree_add.Focus();
+            // Enter moves focus along the insurance fields, and the accident fields lead to the
+            // tax-free add button.
+            if (e.KeyChar == (char)Keys.Enter) btn_taxfree_add.Focus();
         }
         private void txt_pension_B_KeyPress(object sender, System.Windows.Forms.KeyPressEventArgs e)
         {
-            if (e.KeyChar == 13) txt_health_A.Focus();
+            if (e.KeyChar == (char)Keys.Enter) txt_health_A.Focus();
         }
         private void txt_health_B_KeyPress(object sender, System.Windows.Forms.KeyPressEventArgs e)
         {
-            if (e.KeyChar == 13) txt_employ_A.Focus();
+            if (e.KeyChar == (char)Keys.Enter) txt_employ_A.Focus();
         }
         private void txt_employ_B_KeyPress(object sender, System.Windows.Forms.KeyPressEventArgs e)
         {
         }
         private void txt_long_B_KeyPress(object sender, System.Windows.Forms.KeyPressEventArgs e)
         {
-            if (e.KeyChar == 13) txt_accident_A.Focus();
+            if (e.KeyChar == (char)Keys.Enter) txt_accident_A.Focus();
         }
         private void txt_accident_B_KeyPress(object sender, System.Windows.Forms.KeyPressEventArgs e)
         {
-            if (e.KeyChar == 13) btn_taxfree_add.Focus();
+            if (e.KeyChar == (char)Keys.Enter) btn_taxfree_add.Focus();
         }
 
         private void ChkDataSaveInfo_CheckedChanged(object sender, EventArgs e)
@@ -44,7 +44,7 @@ namespace selvalin
                 // the user can type one.
                 if (Textbox_office_web_id.Text.Trim() == "")
                 {
-                    MessageBox.Show(string.Format("이지판매재고관리 홈페이지 회원가입시 2000포인트를 증정합니다.\r\n\r\n회원가입시 입력하신 아이디를 웹아이디에 입력하세요.\r\n\r\n * 포인트사용 : 전자세금계산서 발송, 거래명세서 이메일 전송, 팩스, 문자전송", new object[0]), "웹아이디를 입력해 주세요");
+                    MessageBox.Show("이지판매재고관리 홈페이지 회원가입시 2000포인트를 증정합니다.\r\n\r\n회원가입시 입력하신 아이디를 웹아이디에 입력하세요.\r\n\r\n * 포인트사용 : 전자세금계산서 발송, 거래명세서 이메일 전송, 팩스, 문자전송", "웹아이디를 입력해 주세요");
                     Textbox_office_web_id.Focus();
                 }
                 // ### 데이터보관서비스 가능여부 체크

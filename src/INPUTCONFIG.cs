@@ -494,7 +494,6 @@ namespace selvalin
                     // The as casts give null for controls of other types, so at most one branch
                     // below applies to each child.
                     System.Windows.Forms.Button btn = child as Button;
-                    System.Windows.Forms.GroupBox grp = child as GroupBox;
                     System.Windows.Forms.Label lbl = child as Label;
                     if (btn != null)
                     {

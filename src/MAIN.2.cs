@@ -21,17 +21,12 @@ namespace selvalin
 
         private void panelStepShow(bool isVisible)
         {
-            Panel panelFileye = this.lblStep1;
-            Panel panelSunbun = this.lblStep2;
-            Panel panelDeeps = this.lblStep3;
-            Panel panelPe_dan = this.lblStep4;
-            // Chained assignment sets the Step 5 and exit labels, then passes the same flag on to
-            // the four step panels, so all six controls always end up matching.
-            isVisible = (this.lblStep5.Visible = (this.lblStepExit.Visible = isVisible));
-            panelPe_dan.Visible = isVisible;
-            panelDeeps.Visible = isVisible;
-            panelSunbun.Visible = isVisible;
-            panelFileye.Visible = isVisible;
+            this.lblStepExit.Visible = isVisible;
+            this.lblStep5.Visible = isVisible;
+            this.lblStep4.Visible = isVisible;
+            this.lblStep3.Visible = isVisible;
+            this.lblStep2.Visible = isVisible;
+            this.lblStep1.Visible = isVisible;
         }
     }
 }

@@ -372,7 +372,7 @@ namespace selvalin
             // A FireWall failure is ignored and does not stop start-up.
             try
             {
-                FireWall f = new FireWall(Application.StartupPath);
+                new FireWall(Application.StartupPath);
             }
             catch { }
             // The skin is set before InitializeComponent, so the controls are created under it.
@@ -570,8 +570,7 @@ namespace selvalin
             menu_setting();
             Text = stitle + "-" + Dbconn.office_title;
             status.Text = Text;
-            Text = stitle + "-" + Dbconn.office_title;
-            status_database.Text = Dbconn.mdbpoint + "(" + Dbconn.version + ")"; ;
+            status_database.Text = Dbconn.mdbpoint + "(" + Dbconn.version + ")";
             Bar_office.Text = "사업장명 : " + Dbconn.office_title;
             CheckSHowDaily();
             statusBar1.Refresh();
@@ -596,7 +595,7 @@ namespace selvalin
             // The trailing comma is cut and the list is bracketed: "매입,수금," becomes "(매입,수금)". An
             // empty string stays empty, so the label shows only the user name.
             if (error_names != "") { error_names = "(" + error_names.Substring(0, error_names.Length - 1) + ")"; }
-            Bar_user.Text = Bar_user.Text = "사용자 : " + id + error_names;
+            Bar_user.Text = "사용자 : " + id + error_names;
         }
 
         //버전을 체크해서 업무폼에서 시리얼키를 인식못하게 한다.
