@@ -139,7 +139,7 @@ namespace selvalin
         /// Reads the whole err.log, adds one row and rewrites the file, so each call costs more as
         /// the log grows; all failures are swallowed so logging never throws to the caller.
         /// </summary>
-        public void exception(string ee)
+        public void exception(string text)
         {
             try {
                 DataSet ds = new DataSet();
@@ -158,7 +158,7 @@ namespace selvalin
                     ds.Tables["log"].Columns.Add("list");
                 }
                 DataRow dr = ds.Tables["log"].NewRow();
-                dr["list"] = DateTime.Now.ToString() + "\n" + ee;
+                dr["list"] = DateTime.Now.ToString() + "\n" + text;
                 
                 ds.Tables["log"].Rows.Add(dr);
                 ds.WriteXml(Application.StartupPath + "\\err.log");

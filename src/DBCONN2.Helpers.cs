@@ -111,9 +111,9 @@ namespace selvalin
             return Dbconn.com_clong(value, price);
         }
 
-        private void exception(string ee)
+        private void exception(string text)
         {
-            Dbconn.exception(ee);
+            Dbconn.exception(text);
         }
     }
 }

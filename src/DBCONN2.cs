@@ -28,19 +28,16 @@ namespace selvalin
             string atype = "";
             string call_type = "";
             Int64 call_price = 0;
-            Int64 tmp_total1 = 0;
-            Int64 tmp_total2 = 0;
-            Int64 tmp_total3 = 0;
-            Int64 tmp_total4 = 0;
+            Int64 running_total = 0;
+            Int64 day_total = 0;
+            Int64 month_total = 0;
             DataRow newrow;
             DataRow newrow2;
 
-            string[] n = { "cdate", "ocode+','+onames", "ucode+','+uname" };
-            string[] c = { s_date.ToString(), e_date.ToString(), office1, office2, user1, user2 };
+            string[] names = { "cdate", "ocode+','+onames", "ucode+','+uname" };
+            string[] values = { s_date.ToString(), e_date.ToString(), office1, office2, user1, user2 };
             try
             {
-                Int64 total1 = 0;
-                tmp_total4 = total1; tmp_total3 = total1; tmp_total2 = total1; tmp_total1 = total1;
                 mysql = "SELECT * FROM (((((((Call AS ca ";
                 mysql += "LEFT OUTER JOIN Supply AS su ON ca.keyindex=su.keyindex) ";
                 mysql += "LEFT OUTER JOIN BuySell AS bs ON ca.keyindex=bs.keyindex) ";
@@ -50,10 +47,10 @@ namespace selvalin
                 mysql += "LEFT OUTER JOIN Bank AS in_bk ON ca.in_num=cstr(in_bk.num)) ";
                 mysql += "LEFT OUTER JOIN Bank AS out_bk ON ca.out_num=cstr(out_bk.num)) ";
                 mysql += "LEFT OUTER JOIN Card AS cd ON ca.out_num=cstr(cd.num) ";
-                // Diagram_where_pra builds the range filter from the column expressions in n and
-                // the low/high pairs in c. Each column takes two consecutive entries of c, so both
-                // arrays must stay aligned. Only atype 2 and 3 entries are listed.
-                mysql += "WHERE " + Diagram_where_pra(n, c, true) + " AND ca.atype in (2,3) AND not ca.call_type in (11,12,15) ";
+                // Diagram_where_pra builds the range filter from the column expressions in names
+                // and the low/high pairs in values. Each column takes two consecutive entries of
+                // values, so both arrays must stay aligned. Only atype 2 and 3 entries are listed.
+                mysql += "WHERE " + Diagram_where_pra(names, values, true) + " AND ca.atype in (2,3) AND not ca.call_type in (11,12,15) ";
                 mysql += "order by ca.cdate,ca.keyindex";
                 
                 Oledbcomm.CommandText = mysql;
@@ -102,15 +99,15 @@ namespace selvalin
                                 // The finished day goes into the month total before the month
                                 // check below. That way the month subtotal includes the last day
                                 // of the month.
-                                tmp_total4 += tmp_total3;
+                                month_total += day_total;
                                 newrow2 = dt.NewRow();   //  일계와 누계
                                 newrow2["oname"] = "(일계:" + tmp_date + ")";
-                                newrow2["price"] = com_clong(tmp_total3.ToString(), true);
+                                newrow2["price"] = com_clong(day_total.ToString(), true);
                                 newrow2.RowError = "일계";
                                 // RowError is used as a tag that marks subtotal rows ("일계", "월계",
                                 // "누계"), so that callers can tell them apart from data rows.
                                 dt.Rows.Add(newrow2);
-                                tmp_total3 = 0;
+                                day_total = 0;
                             }
                             // This check must come after the day check. Reversing them would write
                             // a month subtotal that is missing the last day's amount.
@@ -118,13 +115,13 @@ namespace selvalin
                             {
                                 // The running total grows only when a month closes. The final
                                 // month is added after the loop.
-                                tmp_total2 += tmp_total4;
+                                running_total += month_total;
                                 newrow2 = dt.NewRow();   //  일계와 누계
                                 newrow2["oname"] = "(월계:" + (tmp_date.Substring(0, 7)) + ")";
-                                newrow2["price"] = com_clong(tmp_total4.ToString(), true);
+                                newrow2["price"] = com_clong(month_total.ToString(), true);
                                 newrow2.RowError = "월계";
                                 dt.Rows.Add(newrow2);
-                                tmp_total4 = 0;
+                                month_total = 0;
                             }
                         }
                         else
@@ -187,9 +184,9 @@ namespace selvalin
                         dt.Rows.Add(newrow);
                         tmp_date = Oledbreader.GetDateTime(13).ToString("u").Substring(0, 10);   //  이전 인덱스
                         tmp_month = Oledbreader.GetDateTime(13).ToString("u").Substring(0, 7);
-                        // Types 11, 12 and 15 are listed but never added to the day total. The
-                        // WHERE clause already leaves them out.
-                        if (!(call_type == "11" || call_type == "12" || call_type == "15")) tmp_total3 += call_price;   //  차변
+                        // Types 11, 12 and 15 are never added to the day total; the WHERE clause
+                        // already leaves them out.
+                        if (!(call_type == "11" || call_type == "12" || call_type == "15")) day_total += call_price;   //  차변
                     }
                     catch (Exception e)
                     {
@@ -205,23 +202,23 @@ namespace selvalin
                 // have no following row to trigger them, so they are flushed here.
                 if (dt.Rows.Count != 0)
                 {
-                    tmp_total4 += tmp_total3;
+                    month_total += day_total;
                     newrow2 = dt.NewRow();   //  일계와 월계와 누계
                     newrow2["oname"] = "(일계:" + tmp_date + ")";
-                    newrow2["price"] = com_clong(tmp_total3.ToString(), true);
+                    newrow2["price"] = com_clong(day_total.ToString(), true);
                     newrow2.RowError = "일계";
                     dt.Rows.Add(newrow2);
                     // The last month goes into the running total before it is printed. For
                     // example, months of 300 and 200 give a running total of 500.
-                    tmp_total2 += tmp_total4;
+                    running_total += month_total;
                     newrow2 = dt.NewRow();   //  일계와 월계와 누계
                     newrow2["oname"] = "(월계:" + (tmp_date.Substring(0, 7)) + ")";
-                    newrow2["price"] = com_clong(tmp_total4.ToString(), true);
+                    newrow2["price"] = com_clong(month_total.ToString(), true);
                     newrow2.RowError = "월계";
                     dt.Rows.Add(newrow2);
                     newrow2 = dt.NewRow();
                     newrow2["oname"] = "(누계)";
-                    newrow2["price"] = com_clong(tmp_total2.ToString(), true);
+                    newrow2["price"] = com_clong(running_total.ToString(), true);
                     newrow2.RowError = "누계";
                     dt.Rows.Add(newrow2);
                 }
@@ -254,19 +251,16 @@ namespace selvalin
             string atype = "";
             string call_type = "";
             Int64 call_price = 0;
-            Int64 tmp_total1 = 0;
-            Int64 tmp_total2 = 0;
-            Int64 tmp_total3 = 0;
-            Int64 tmp_total4 = 0;
+            Int64 running_total = 0;
+            Int64 day_total = 0;
+            Int64 month_total = 0;
             DataRow newrow;
             DataRow newrow2;
 
-            string[] n = { "cdate", "ocode+','+onames" };
-            string[] c = { s_date.ToString(), e_date.ToString(), office1, office2 };
+            string[] names = { "cdate", "ocode+','+onames" };
+            string[] values = { s_date.ToString(), e_date.ToString(), office1, office2 };
             try
             {
-                Int64 total1 = 0;
-                tmp_total4 = total1; tmp_total3 = total1; tmp_total2 = total1; tmp_total1 = total1;
                 mysql = "SELECT * FROM ((((((Call AS ca ";
                 mysql += "LEFT OUTER JOIN Supply AS su ON ca.keyindex=su.keyindex) ";
                 mysql += "LEFT OUTER JOIN BuySell AS bs ON ca.keyindex=bs.keyindex) ";
@@ -277,7 +271,7 @@ namespace selvalin
                 mysql += "LEFT OUTER JOIN Card AS cd ON ca.in_num=cstr(cd.num) ";
                 // Only atype 1 and 4 entries are listed. Types 11, 12 and 15 are excluded the same
                 // way as in the collection list.
-                mysql += "WHERE " + Diagram_where_pra(n, c, true) + " AND  ca.atype in (1,4) AND not ca.call_type in (11,12,15)";
+                mysql += "WHERE " + Diagram_where_pra(names, values, true) + " AND  ca.atype in (1,4) AND not ca.call_type in (11,12,15)";
                 mysql += "order by ca.cdate,ca.keyindex";
                 
                 Oledbcomm.CommandText = mysql;
@@ -314,23 +308,23 @@ namespace selvalin
                             tmp_keyindex = newrow["keyindex"].ToString();
                             if (tmp_date != "" && tmp_date != newrow["cdate"].ToString())
                             {
-                                tmp_total4 += tmp_total3;
+                                month_total += day_total;
                                 newrow2 = dt.NewRow();   //  일계와 누계
                                 newrow2["oname"] = "(일계:" + tmp_date + ")";
-                                newrow2["price"] = com_clong(tmp_total3.ToString(), true);
+                                newrow2["price"] = com_clong(day_total.ToString(), true);
                                 newrow2.RowError = "일계";
                                 dt.Rows.Add(newrow2);
-                                tmp_total3 = 0;
+                                day_total = 0;
                             }
                             if (tmp_month != "" && tmp_month != newrow["cdate"].ToString().Substring(0, 7))
                             {
-                                tmp_total2 += tmp_total4;
+                                running_total += month_total;
                                 newrow2 = dt.NewRow();   //  일계와 누계
                                 newrow2["oname"] = "(월계:" + tmp_date + ")";
-                                newrow2["price"] = com_clong(tmp_total4.ToString(), true);
+                                newrow2["price"] = com_clong(month_total.ToString(), true);
                                 newrow2.RowError = "월계";
                                 dt.Rows.Add(newrow2);
-                                tmp_total4 = 0;
+                                month_total = 0;
                             }
                         }
                         else
@@ -393,7 +387,7 @@ namespace selvalin
                         dt.Rows.Add(newrow);
                         tmp_date = Oledbreader.GetDateTime(13).ToString("u").Substring(0, 10);   //  이전 인덱스
                         tmp_month = Oledbreader.GetDateTime(13).ToString("u").Substring(0, 7);
-                        if (!(call_type == "11" || call_type == "12" || call_type == "15")) tmp_total3 += call_price;   //  차변
+                        if (!(call_type == "11" || call_type == "12" || call_type == "15")) day_total += call_price;   //  차변
                     }
                     catch (Exception e)
                     {
@@ -405,21 +399,21 @@ namespace selvalin
                 // carries the full last day text.
                 if (dt.Rows.Count != 0)
                 {
-                    tmp_total4 += tmp_total3;
+                    month_total += day_total;
                     newrow2 = dt.NewRow();   //  일계와 월계와 누계
                     newrow2["oname"] = "(일계:" + tmp_date + ")";
-                    newrow2["price"] = com_clong(tmp_total3.ToString(), true );
+                    newrow2["price"] = com_clong(day_total.ToString(), true );
                     newrow2.RowError = "일계";
                     dt.Rows.Add(newrow2);
-                    tmp_total2 += tmp_total4;
+                    running_total += month_total;
                     newrow2 = dt.NewRow();   //  일계와 월계와 누계
                     newrow2["oname"] = "(월계:" + tmp_date + ")";
-                    newrow2["price"] = com_clong(tmp_total4.ToString(), true);
+                    newrow2["price"] = com_clong(month_total.ToString(), true);
                     newrow2.RowError = "월계";
                     dt.Rows.Add(newrow2);
                     newrow2 = dt.NewRow();
                     newrow2["oname"] = "(누계)";
-                    newrow2["price"] = com_clong(tmp_total2.ToString(), true);
+                    newrow2["price"] = com_clong(running_total.ToString(), true);
                     newrow2.RowError = "누계";
                     dt.Rows.Add(newrow2);
                 }
@@ -800,8 +794,6 @@ namespace selvalin
                     {
                         if (Oledbreader["total_nright"].ToString() != "")
                             tmp -= ConvertInt64(Oledbreader["total_nright"].ToString());
-                        else
-                            tmp = tmp;
                     }
                     catch (Exception e)
                     {
@@ -842,8 +834,6 @@ namespace selvalin
                     {
                         if (Oledbreader["total_nright"].ToString() != "")
                             tmp += ConvertInt64(Oledbreader["total_nright"].ToString());
-                        else
-                            tmp = tmp;
                     }
                     catch (Exception e)
                     {

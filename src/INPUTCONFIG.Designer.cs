@@ -14,9 +14,9 @@ namespace selvalin
         private const string taxfree_group = "tax";
         private DevExpress.XtraEditors.TextEdit txt_taxfree_name;
 
-        private void exception(string ee)
+        private void exception(string text)
         {
-            SelvaLin_Common.exception(ee);
+            SelvaLin_Common.exception(text);
         }
 
         private Dictionary<string, string> probe_values;

@@ -14,9 +14,9 @@ namespace selvalin
             set { homlink_chk_value = value; }
         }
 
-        private void exception(string ee)
+        private void exception(string text)
         {
-            SelvaLin_Common.exception(ee);
+            SelvaLin_Common.exception(text);
         }
 
         /// <summary>

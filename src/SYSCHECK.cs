@@ -658,7 +658,7 @@ namespace selvalin
 
         }
 
-        private void exception(string ee)
+        private void exception(string text)
         {
             try
             {
@@ -676,7 +676,7 @@ namespace selvalin
                     ds.Tables["log"].Columns.Add("list");
                 }
                 DataRow dr = ds.Tables["log"].NewRow();
-                dr["list"] = DateTime.Now.ToString() +"\n"+ ee;
+                dr["list"] = DateTime.Now.ToString() +"\n"+ text;
                 ds.Tables["log"].Rows.Add(dr);
                 ds.WriteXml(System.Windows.Forms.Application.StartupPath + @"\err.log");
             }

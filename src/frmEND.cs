@@ -109,7 +109,7 @@ namespace selvalin
         /// Appends a timestamped entry to err.log in the startup folder as XML, creating the table
         /// and column on first use. Any failure while logging is swallowed.
         /// </summary>
-        private void exception(string ee)
+        private void exception(string text)
         {
             try
             {
@@ -127,7 +127,7 @@ namespace selvalin
                     ds.Tables["log"].Columns.Add("list");
                 }
                 DataRow dr = ds.Tables["log"].NewRow();
-                dr["list"] = DateTime.Now.ToString() + "\n" + ee;
+                dr["list"] = DateTime.Now.ToString() + "\n" + text;
                 ds.Tables["log"].Rows.Add(dr);
                 ds.WriteXml(Application.StartupPath + "\\err.log");
             }

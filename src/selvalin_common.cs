@@ -52,7 +52,7 @@ namespace selvalin
             System.Data.DataSet ds = new System.Data.DataSet("config");
             try
             {
-                ds.ReadXml(Application.StartupPath.ToString() + "\\config.xml");
+                ds.ReadXml(Application.StartupPath + "\\config.xml");
             }
             catch
             {
@@ -211,8 +211,8 @@ namespace selvalin
         /// <summary>
         /// error msg 저장하는 메소드
         /// </summary>
-        /// <param name="ex"></param>
-        public static void exception(string ex)
+        /// <param name="text"></param>
+        public static void exception(string text)
         {
             try
             {
@@ -230,7 +230,7 @@ namespace selvalin
                     log.Tables["log"].Columns.Add("list");
                 }
                 DataRow insertlog = log.Tables["log"].NewRow();
-                insertlog["list"] = (DateTime.Now.ToString() + "\n" + ex);
+                insertlog["list"] = (DateTime.Now.ToString() + "\n" + text);
                 log.Tables["log"].Rows.Add(insertlog);
                 log.WriteXml(Application.StartupPath + "\\err.log");
             }
