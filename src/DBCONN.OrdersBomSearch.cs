@@ -269,7 +269,7 @@ namespace selvalin
 
         public String[] Db_load_bomform()
         {
-            string[] arrArmsCharacter = { "", "" };
+            string[] date_memo = { "", "" };
             try
             {
                 Oledbcomm.CommandText = "SELECT adate,addinfo FROM BuySell where keyindex=" + keyindex;
@@ -278,8 +278,8 @@ namespace selvalin
                 {
                     try
                     {
-                        arrArmsCharacter[0] = Oledbreader.GetDateTime(0).ToString("u").Substring(0, 10);
-                        arrArmsCharacter[1] = Oledbreader["addinfo"].ToString();
+                        date_memo[0] = Oledbreader.GetDateTime(0).ToString("u").Substring(0, 10);
+                        date_memo[1] = Oledbreader["addinfo"].ToString();
                     }
                     catch (Exception e)
                     {
@@ -290,7 +290,7 @@ namespace selvalin
 
                 // The date falls back to Appear when there is no BuySell row for keyindex. When
                 // that is the case, addinfo stays "".
-                if (arrArmsCharacter[0] == "")
+                if (date_memo[0] == "")
                 {
                     Oledbcomm.CommandText = "SELECT adate FROM appear where keyindex=" + keyindex;
                     Oledbreader = Oledbcomm.ExecuteReader();
@@ -299,7 +299,7 @@ namespace selvalin
                         try
                         {
 
-                            arrArmsCharacter[0] = Oledbreader.GetDateTime(0).ToString("u").Substring(0, 10);
+                            date_memo[0] = Oledbreader.GetDateTime(0).ToString("u").Substring(0, 10);
                         }
                         catch (Exception e)
                         {
@@ -314,7 +314,7 @@ namespace selvalin
             {
                 exception(e.ToString());
             }
-            return arrArmsCharacter;
+            return date_memo;
         }
 
 
@@ -394,39 +394,39 @@ namespace selvalin
             for (int i = 0; i < dtb.Rows.Count; i++)
             {
                 relative_price = 0;
-                DataTable sellSourceList = new DataTable("source");
+                DataTable bom_parts = new DataTable("source");
                 try
                 {
                     // When the Bom select fails or the product has no components, the loop below
                     // does nothing. The product row is still inserted, with relative_price 0.
                     Oledbcomm.CommandText = "select sp_num,sp_unit from Bom where p_num=" + dtb.Rows[i]["pnum"].ToString();
                     Oledbadapter.SelectCommand = Oledbcomm;
-                    Oledbadapter.Fill(sellSourceList);
+                    Oledbadapter.Fill(bom_parts);
                 }
                 catch (Exception e)
                 {
                     exception(e.ToString());
                 }
 
-                for (int k = 0; k < sellSourceList.Rows.Count; k++)
+                for (int k = 0; k < bom_parts.Rows.Count; k++)
                 {
                     try
                     {
                         // The cost of each component comes from stack_price for the quantity
                         // consumed, which is the BOM quantity per unit times the units produced.
                         // For example, sp_unit 2 with unit 5 consumes 10 units of that component.
-                        price = stack_price(sellSourceList.Rows[k]["sp_num"].ToString(), Convert.ToDouble(sellSourceList.Rows[k]["sp_unit"].ToString()) * Convert.ToDouble(dtb.Rows[i]["unit"].ToString()), true);
+                        price = stack_price(bom_parts.Rows[k]["sp_num"].ToString(), Convert.ToDouble(bom_parts.Rows[k]["sp_unit"].ToString()) * Convert.ToDouble(dtb.Rows[i]["unit"].ToString()), true);
                         // The per-unit cost of the produced item adds up price × sp_unit over all
                         // its components. For example, components at 300 × 2 and 150 × 4 give a
                         // relative_price of 1200 for each produced unit.
-                        relative_price = relative_price + (price * Convert.ToDouble(sellSourceList.Rows[k]["sp_unit"]));
+                        relative_price = relative_price + (price * Convert.ToDouble(bom_parts.Rows[k]["sp_unit"]));
                         Oledbcomm.Parameters.Clear();
                         Oledbcomm.Parameters.AddWithValue("@bsdate", date);
                         Oledbcomm.CommandText = "insert into BuySell_products(keyindex,atype,sub_type,list_num,p_num,stock_price,unit,bsdate) ";
                         // The consumption rows are written with atype 6 and sub_type 20.
                         // delete_products_part_bom looks for sub_type 20 rows when it hands stock
                         // back, so the two values have to stay matched.
-                        Oledbcomm.CommandText += "values(" + keyindex + ",6,20," + (i + 1) + "," + sellSourceList.Rows[k]["sp_num"].ToString() + "," + price + "," + Convert.ToDouble(sellSourceList.Rows[k]["sp_unit"].ToString()) * Convert.ToDouble(dtb.Rows[i]["unit"].ToString()) + ",@bsdate)";
+                        Oledbcomm.CommandText += "values(" + keyindex + ",6,20," + (i + 1) + "," + bom_parts.Rows[k]["sp_num"].ToString() + "," + price + "," + Convert.ToDouble(bom_parts.Rows[k]["sp_unit"].ToString()) * Convert.ToDouble(dtb.Rows[i]["unit"].ToString()) + ",@bsdate)";
                         Oledbcomm.ExecuteNonQuery();
                     }
                     catch (Exception e)
@@ -737,18 +737,18 @@ namespace selvalin
 
             // Each flag stays true until the matching unit name is found, and a true flag adds a
             // default unit. The names are compared after trimming and the case must match exactly.
-            bool punit_check = true, kae_check = true;
+            bool ea_check = true, kae_check = true;
             for (int i = 0; i < dt.Rows.Count; i++)
             {
                 if (dt.Rows[i]["punit_name"].ToString().Trim() == "ea")
-                    punit_check = false;
+                    ea_check = false;
                 if (dt.Rows[i]["punit_name"].ToString().Trim() == "kae")
                     kae_check = false;
             }
 
             // The "EA" row is added when no "ea" row exists. The "개" row is added when no "kae"
             // row exists.
-            if (punit_check)
+            if (ea_check)
             {
                 DataRow drow1 = dt.NewRow();
                 drow1["punit_name"] = "EA";
@@ -990,7 +990,6 @@ namespace selvalin
             DataTable dt = new DataTable("expense");
             try
             {
-                dt = new DataTable("expense");
                 Oledbcomm.Parameters.Clear();
                 Oledbcomm.Parameters.AddWithValue("@str", str);
                 if (choice == 0)
@@ -1028,8 +1027,7 @@ namespace selvalin
                 // The count takes users with udate on or before the first day of the month whose odate
                 // is on or after the start of the month. The second range already covers the first.
                 Oledbcomm.CommandText = string.Format("SELECT count(*) From Users WHERE  Users.udate <= #{2}# and ((Users.odate >= '{0}' and Users.odate <= '{1}') or (Users.odate >= '{1}'))", selectedDate.ToString("yyyy-MM-dd"), enddate.ToString("yyyy-MM-dd"), selectedDate.ToString("MM/dd/yyyy").Replace('-', '/'));
-                Int64 user_count = 0;
-                user_count = Convert.ToInt64(Oledbcomm.ExecuteScalar());
+                Int64 user_count = Convert.ToInt64(Oledbcomm.ExecuteScalar());
 
                 Oledbcomm.Parameters.Clear();
                 Oledbcomm.Parameters.AddWithValue("@yy", strYear);

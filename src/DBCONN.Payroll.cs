@@ -170,9 +170,9 @@ namespace selvalin
                 {
                     // The "u" format gives "yyyy-MM-dd HH:mm:ssZ", so the first 10 characters are
                     // the date alone. For example, "2015-03-07 00:00:00Z" becomes "2015-03-07".
-                    dt.Rows[i]["u_date"] = (Convert.ToDateTime(dt.Rows[i]["u_date"]).ToString("u") as string).Substring(0, 10);
+                    dt.Rows[i]["u_date"] = Convert.ToDateTime(dt.Rows[i]["u_date"]).ToString("u").Substring(0, 10);
                     // Line breaks become spaces so each memo shows on a single line.
-                    dt.Rows[i]["umemo"] = dt.Rows[i]["umemo"].ToString().ToString().Replace('\n', ' ').Replace('\r', ' ');
+                    dt.Rows[i]["umemo"] = dt.Rows[i]["umemo"].ToString().Replace('\n', ' ').Replace('\r', ' ');
                 }
             }
             catch (Exception ex)
@@ -192,8 +192,7 @@ namespace selvalin
             try
             {
                 dt.Columns.Add("price_total", typeof(Int64));
-                String sQuery = String.Format("SELECT num, yy, mm, edate, notice, price_total, user_count, user_nplan, user_plan, user_nrecv, user_recv FROM EmpSalaryList WHERE num ={0}", num);
-                Oledbcomm.CommandText = sQuery;
+                Oledbcomm.CommandText = String.Format("SELECT num, yy, mm, edate, notice, price_total, user_count, user_nplan, user_plan, user_nrecv, user_recv FROM EmpSalaryList WHERE num ={0}", num);
                 Oledbadapter.SelectCommand = Oledbcomm;
                 Oledbadapter.Fill(dt);
             }
@@ -469,15 +468,15 @@ where EmpSalary.num = {0}", salary_num).Replace("\r\n", " ");
         /// </summary>
         public DataTable Db_EmpSalaryBatchList(DateTime startDT, DateTime endDT, string recv_mod = "")
         {
-            string sDate = "";
+            string recv_filter = "";
             //init:처음, recv:수령처리, cancel:수령취소, Find:찾기, ListDelete:삭제
             switch (recv_mod)
             {
                 case "recv":
-                    sDate = String.Format("and TRIM(both ' ' from EmpSalary.complete_recv) = ''");
+                    recv_filter = String.Format("and TRIM(both ' ' from EmpSalary.complete_recv) = ''");
                     break;
                 case "cancel":
-                    sDate = String.Format(" and TRIM(both ' ' from EmpSalary.complete_recv) >= '{0}' and TRIM(both ' ' from EmpSalary.complete_recv) <= '{1}'", startDT.ToString("yyyy-MM-dd"), endDT.ToString("yyyy-MM-dd"));
+                    recv_filter = String.Format(" and TRIM(both ' ' from EmpSalary.complete_recv) >= '{0}' and TRIM(both ' ' from EmpSalary.complete_recv) <= '{1}'", startDT.ToString("yyyy-MM-dd"), endDT.ToString("yyyy-MM-dd"));
                     break;
                 default:
                     break;
@@ -504,7 +503,7 @@ WHERE (EmpSalary.yy+'-'+EmpSalary.mm+'-01') >= '{0}' and (EmpSalary.yy+'-'+EmpSa
  {2}
 ORDER BY yy DESC, mm DESC,  sDate asc, complete_recv DESC
 
-", startDT.ToString("yyyy-MM-dd"), endDT.ToString("yyyy-MM-dd"), sDate);
+", startDT.ToString("yyyy-MM-dd"), endDT.ToString("yyyy-MM-dd"), recv_filter);
                 // Fill runs on whatever SelectCommand the adapter already holds; the mode filter
                 // only reaches it if that is Oledbcomm.
                 Oledbadapter.Fill(dt);
@@ -518,11 +517,11 @@ ORDER BY yy DESC, mm DESC,  sDate asc, complete_recv DESC
         }
 
         //단순히 수령처리만 할때 사용
-        public bool Db_completeRecv(Int64 salary_num, DateTime dt)
+        public bool Db_completeRecv(Int64 salary_num, DateTime recv_date)
         {
             try
             {
-                Oledbcomm.CommandText = String.Format("UPDATE `EmpSalary` SET  `complete_recv` = '{1}' WHERE  `EmpSalary`.`num` ={0}", salary_num, dt.ToString("yyyy-MM-dd"));
+                Oledbcomm.CommandText = String.Format("UPDATE `EmpSalary` SET  `complete_recv` = '{1}' WHERE  `EmpSalary`.`num` ={0}", salary_num, recv_date.ToString("yyyy-MM-dd"));
                 Int64 n = Oledbcomm.ExecuteNonQuery();
                 if (n == 0)
                     return false;
@@ -755,20 +754,20 @@ WHERE `EmpAttr`.`num`={0};", num, value_price, value_apply_amount, value_apply);
         public DataTable Db_EmpAttrList(String group = "all", String strSearch = "", Boolean boolEAddColumn = true)
         {
             dt = new DataTable("EmpAttr");
-            String sGroup = "";
+            String where_clause = "";
             List<object> values = new List<object>();
             if (group != "all")
             {
-                sGroup = " WHERE `group` = ?";
+                where_clause = " WHERE `group` = ?";
                 values.Add(group.Substring(0, 3));
             }
 
             if (strSearch != "")
             {
-                if (sGroup == "")
-                    sGroup = " WHERE `attr_name` like ?";
+                if (where_clause == "")
+                    where_clause = " WHERE `attr_name` like ?";
                 else
-                    sGroup += " AND `attr_name` like ?";
+                    where_clause += " AND `attr_name` like ?";
                 values.Add("%" + strSearch + "%");
             }
 
@@ -779,7 +778,7 @@ WHERE `EmpAttr`.`num`={0};", num, value_price, value_apply_amount, value_apply);
                 {
                     dt.Columns.Add("price_total", typeof(Int64));
                 }
-                Oledbcomm.CommandText = "SELECT num , attr_name, `apply`, apply_amount, price, edate FROM EmpAttr " + sGroup;
+                Oledbcomm.CommandText = "SELECT num , attr_name, `apply`, apply_amount, price, edate FROM EmpAttr " + where_clause;
                 Oledbadapter.SelectCommand = Oledbcomm;
                 FillParameterized(dt, values.ToArray());
             }
@@ -834,8 +833,7 @@ WHERE `EmpAttr`.`num`={0};", num, value_price, value_apply_amount, value_apply);
             try
             {
                 dt.Columns.Add("price", typeof(Int64));
-                string query = "SELECT `num`, `group`, `edate`,`apply_amount`, `attr_name`, `apply`, (case `apply` when 1 then '적용' else '미적용' end) as `apply_s`, `price` FROM EmpAttr WHERE `group`=?";
-                Oledbcomm.CommandText = query;
+                Oledbcomm.CommandText = "SELECT `num`, `group`, `edate`,`apply_amount`, `attr_name`, `apply`, (case `apply` when 1 then '적용' else '미적용' end) as `apply_s`, `price` FROM EmpAttr WHERE `group`=?";
                 Oledbadapter.SelectCommand = Oledbcomm;
                 FillParameterized(dt, group);
                 return dt;
@@ -854,8 +852,7 @@ WHERE `EmpAttr`.`num`={0};", num, value_price, value_apply_amount, value_apply);
         /// </summary>
         public Int64 Db_insertEmpAttr(string value_attr_name, string value_group, decimal value_apply_amount, char value_apply, Int64 value_price)
         {
-            var query = "SELECT count(*) FROM EmpAttr WHERE `attr_name` =? and `group`=?";
-            Oledbcomm.CommandText = query;
+            Oledbcomm.CommandText = "SELECT count(*) FROM EmpAttr WHERE `attr_name` =? and `group`=?";
             try
             {
                 Int64 count = Convert.ToInt64(ScalarParameterized(value_attr_name, value_group).ToString());
@@ -868,8 +865,7 @@ WHERE `EmpAttr`.`num`={0};", num, value_price, value_apply_amount, value_apply);
                     Oledbcomm.CommandText = String.Format(
 "INSERT into EmpAttr(`group`, `edate`, `apply_amount`, `attr_name`, `apply`, `price`) VALUES(?, '{3}', '{0}', ?, '{1}', '{2}')"
 , value_apply_amount, value_apply, value_price, DateTime.Now.ToString("yyyy-MM-dd"));
-                    Int64 n = ExecuteParameterized(value_group, value_attr_name);
-                    return n;
+                    return ExecuteParameterized(value_group, value_attr_name);
                 }
             }
             catch (Exception ex)
