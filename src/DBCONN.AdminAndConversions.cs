@@ -15,9 +15,9 @@ namespace selvalin
         /// <summary>
         /// Rounds text or a number to a whole number the same way SYSCHECK does.
         /// </summary>
-        public long ConvertInt64(object aaa)
+        public long ConvertInt64(object value)
         {
-            return sys.ConvertInt64(aaa);
+            return sys.ConvertInt64(value);
         }
 
         /// <summary>

@@ -174,11 +174,9 @@ namespace selvalin
         public bool ExcuteNonQuery(string qry)
         {
             
-            int executedResult;
-            executedResult = 0;
+            int executedResult = 0;
             try
             {
-                dt = null;
                 dt = new DataTable();
                 
                 Oledbcomm.CommandText = qry;
@@ -205,7 +203,6 @@ namespace selvalin
                 // before the query runs.
                 if (Oledbreader != null && !Oledbreader.IsClosed) Oledbreader.Close();
 
-                dt = null;
                 dt = new DataTable();
 
                 Oledbcomm.Connection = Oledbconn;
@@ -227,8 +224,7 @@ namespace selvalin
         
         public object ExcuteScalar(string qry)
         {
-            object scalarResult;
-            scalarResult = null;
+            object scalarResult = null;
             try
             {
                 Oledbcomm.CommandText = qry;

@@ -179,7 +179,7 @@ namespace selvalin
                 // with defaults.
                 if (!after_setup && info.Exists)
                 {
-                    using (XmlTextReader reader = new XmlTextReader(Application.StartupPath.ToString() + (@"\probe.xml")))
+                    using (XmlTextReader reader = new XmlTextReader(Application.StartupPath + @"\probe.xml"))
                     while (reader.Read())
                     {
                         if (reader.NodeType == XmlNodeType.Element)
@@ -333,7 +333,7 @@ namespace selvalin
                         Environment.Exit(0);
 
                     // Passing null as the encoding makes the writer use UTF-8.
-                    XmlTextWriter Writer = new XmlTextWriter(Application.StartupPath.ToString() + (@"\probe.xml"), null);
+                    XmlTextWriter Writer = new XmlTextWriter(Application.StartupPath + @"\probe.xml", null);
                     Writer.Formatting = System.Xml.Formatting.Indented;
                     Writer.WriteStartDocument();
                     
@@ -457,8 +457,7 @@ namespace selvalin
 
         private string set_default_db()
         {
-            string file = Application.StartupPath + "\\Data\\office.mdb";
-            return file;
+            return Application.StartupPath + "\\Data\\office.mdb";
         }
 
         /// <summary>
@@ -478,7 +477,7 @@ namespace selvalin
                     //자료셋을 생성
                     DataSet data = new DataSet("config");
                     //자료셋에 xml 파일을 읽음
-                    data.ReadXml(Application.StartupPath.ToString() + (@"\probe.xml"));
+                    data.ReadXml(Application.StartupPath + @"\probe.xml");
                     //office 테이블의 레코드 갯수만큼 반복
                     for (int i = 0; i < data.Tables["office"].Rows.Count; i++)
                     {
@@ -493,7 +492,7 @@ namespace selvalin
                     // database is opened from the new folder while probe.xml keeps the old path.
                     mdbpoint = bDlg.SelectedPath + (@"\office.mdb");
                     //새로운 경로값을 기록
-                    data.WriteXml(Application.StartupPath.ToString() + (@"\probe.xml"));
+                    data.WriteXml(Application.StartupPath + @"\probe.xml");
                 }
                 else
                 {
@@ -628,7 +627,6 @@ namespace selvalin
                         return true;
                     }
                 }
-                Oledbreader.Close();
             }
             catch (System.Exception e)
             {
@@ -735,13 +733,13 @@ namespace selvalin
                         // the insert above, which links the atype 99 starting record to the new
                         // product.
                         Oledbcomm.CommandText = "select @@IDENTITY";
-                        long result1 = ConvertInt64(Oledbcomm.ExecuteScalar());
+                        long index = ConvertInt64(Oledbcomm.ExecuteScalar());
                         Oledbcomm.Parameters.AddWithValue("@bsdate", product_list[12]);
                         Oledbcomm.Parameters.AddWithValue("@stock_price", product_list[6]);
                         // The starting record uses atype 99 with zero quantities and holds the
                         // initial purchase price. Products are expected to have one such record
                         // each.
-                        Oledbcomm.CommandText = "insert into BuySell_products(p_num,atype,bsdate,stock_price,remain_unit,unit,unit_price) values(" + result1 + ",99,@bsdate,@stock_price,0,0,0)";
+                        Oledbcomm.CommandText = "insert into BuySell_products(p_num,atype,bsdate,stock_price,remain_unit,unit,unit_price) values(" + index + ",99,@bsdate,@stock_price,0,0,0)";
                         Oledbcomm.ExecuteNonQuery();
                     }
                     else

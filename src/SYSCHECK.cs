@@ -576,20 +576,20 @@ namespace selvalin
 
 
 
-        public long ConvertInt64(object aaa)
+        public long ConvertInt64(object value)
         {
-            if ((aaa as string) == "")
+            if ((value as string) == "")
             {
                 return 0;
             }
 
             try
             {
-                return Convert.ToInt64(Roundup(aaa.ToString(), 0));
+                return Convert.ToInt64(Roundup(value.ToString(), 0));
             }
             catch { }
 
-            return Convert.ToInt64(aaa.ToString().Split('.')[0]);
+            return Convert.ToInt64(value.ToString().Split('.')[0]);
         }
 
         private string Roundup(string value, int digits)
@@ -647,7 +647,7 @@ namespace selvalin
                 }
                 else
                 {
-                    Version = Version + "_" +  Convert.ToInt32(HKLM_GetString(@"SOFTWARE\Microsoft\NET Framework Setup\NDP\v4\Full", "Release").ToString(),10);
+                    Version = Version + "_" +  Convert.ToInt32(HKLM_GetString(@"SOFTWARE\Microsoft\NET Framework Setup\NDP\v4\Full", "Release"), 10);
 
 
                 }

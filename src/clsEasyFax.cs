@@ -71,7 +71,6 @@ namespace selvalin
                     {
                         if (clsResponse.StatusDescription.IndexOf("Transfer") > -1)
                         {
-                            bRetry = true;
                             break;
                         }
                         else
@@ -211,10 +210,8 @@ namespace selvalin
         }
         public static DataTable Get_Office(long num)
         {
-            DataTable dt = new DataTable("Office");
             string sql = strOfficeFrom + "AND num = " + num;
-            dt = DBCONN_Helper.mdbconn.ExcuteQuery(sql);
-            return dt;
+            return DBCONN_Helper.mdbconn.ExcuteQuery(sql);
         }
 
         public static string Get_Admin_Fax()
@@ -231,15 +228,13 @@ namespace selvalin
         }
         public static DataTable Get_Admin_Mail()
         {
-            DataTable dt = new DataTable("Admin");
             string sql = @"
                     select 
                         company_name AS 사업장명
                         , email AS 메일주소
                     from Admin
                 ";
-            dt = DBCONN_Helper.mdbconn.ExcuteQuery(sql);
-            return dt;
+            return DBCONN_Helper.mdbconn.ExcuteQuery(sql);
         }
 
         public static long File_Length(string fileName)
@@ -254,19 +249,17 @@ namespace selvalin
 
         public static bool IsValidEmail(string email)
         {
-            bool isOk = Regex.IsMatch(email, @"[a-z0-9!#$%&'*+/=?^_`{|}~-]+(?:\.[a-z0-9!#$%&'*+/=?^_`{|}~-]+)*@(?:[a-z0-9](?:[a-z0-9-]*[a-z0-9])?\.)+[a-z0-9](?:[a-z0-9-]*[a-z0-9])?", RegexOptions.IgnoreCase);
-            return isOk;
+            return Regex.IsMatch(email, @"[a-z0-9!#$%&'*+/=?^_`{|}~-]+(?:\.[a-z0-9!#$%&'*+/=?^_`{|}~-]+)*@(?:[a-z0-9](?:[a-z0-9-]*[a-z0-9])?\.)+[a-z0-9](?:[a-z0-9-]*[a-z0-9])?", RegexOptions.IgnoreCase);
         }
 
         public static bool File_Del(string fileName)
         {
-            string fi = fileName;
-            FileInfo f = new FileInfo(fi);
-            if (File.Exists(fi))
+            FileInfo f = new FileInfo(fileName);
+            if (File.Exists(fileName))
             {
                 try
                 {
-                    File.Delete(fi);
+                    File.Delete(fileName);
                 }
                 catch(IOException ex)
                 {
@@ -275,7 +268,7 @@ namespace selvalin
                 }
             }
 
-            f = new FileInfo(Application.StartupPath + "\\" + fi);
+            f = new FileInfo(Application.StartupPath + "\\" + fileName);
             if (f.Exists)
             {
                 try 

@@ -36,14 +36,14 @@ namespace selvalin
             HorizScrollBar.Hide();
             // The grid re-shows the vertical bar on its own when rows overflow, so this handler
             // hides it again each time it becomes visible.
-            VertScrollBar.VisibleChanged += new EventHandler(this.ShowScrollBars);
+            VertScrollBar.VisibleChanged += new EventHandler(this.HideScrollBars);
         }
 
         /// <summary>
         /// Collapses and hides both bars again whenever the vertical bar turns visible; a change to
         /// hidden does nothing.
         /// </summary>
-        private void ShowScrollBars(object sender, EventArgs e)
+        private void HideScrollBars(object sender, EventArgs e)
         {
             if (VertScrollBar.Visible)
             {
@@ -56,9 +56,8 @@ namespace selvalin
 
         protected override bool ProcessCmdKey(ref Message msg, Keys keyData)
         {
-            // 13 is the Enter key code; any Enter message is swallowed and replaced by a Tab
-            // keystroke.
-            if (msg.WParam.ToInt32() == 13)
+            // Any Enter message is swallowed and replaced by a Tab keystroke.
+            if (msg.WParam.ToInt32() == (int)Keys.Enter)
             {
                 SendKeys.Send("{Tab}");
                 // Returning true stops the grid from also handling Enter itself.
